@@ -28,6 +28,7 @@ public static class Program
 		Scenes.Register();
 		InputManager.Reset();
 		pads.Clear();
+		Engine.QuitRequested = false;
 		Engine.LoadScene(scene);
 	}
 

@@ -8,6 +8,8 @@ public static class Scenes
 	public static void Register()
 	{
 		Engine.RegisterScene("Init", Init);
+		Engine.RegisterScene("Menu", Menu);
+		Engine.RegisterScene("Level", Level);
 	}
 
 	/// <summary>The managers that the scripts ask NiOctopus for, with blank placeholder textures.</summary>
@@ -30,5 +32,120 @@ public static class Scenes
 	{
 		Octopus();
 		new GameObject("Init").AddComponent<Init>();
+	}
+
+	static Gradient Fade(Color from, Color to)
+	{
+		Gradient gradient = new Gradient();
+		gradient.SetKeys(new[] { new GradientColorKey(from, 0), new GradientColorKey(to, 1) }, new[] { new GradientAlphaKey(1, 0) });
+		return gradient;
+	}
+
+	static void Menu()
+	{
+		Octopus();
+		Menu menu = new GameObject("Menu").AddComponent<Menu>();
+		new GameObject("Camera").AddComponent<Camera>().gameObject.AddComponent<CameraRotator>();
+
+		GameObject fader = new GameObject("Menu Fader");
+		fader.AddComponent<Renderer>();
+		MenuFader menuFader = fader.AddComponent<MenuFader>();
+		menuFader.parameter = "_Color";
+		menuFader.gradient = Fade(Color.black, Color.white);
+
+		GameObject title = new GameObject("Title");
+		title.transform.position = new Vector3(0, 2, 0);
+		title.AddComponent<Renderer>();
+		SetMaterialColorFromGradient color = title.AddComponent<SetMaterialColorFromGradient>();
+		color.gradient = Fade(Color.black, Color.white);
+		OnUpdate onUpdate = new GameObject("Title Update").AddComponent<OnUpdate>();
+		onUpdate.transform.position = new Vector3(2, 2, 0);
+		Program.Connect(onUpdate, onUpdate.onUpdate, color, color.trigger);
+		Program.Connect(menu, menu.countdownSource, color, color.input);
+	}
+
+	// Each control of InputCore with the InControl names it reads, and its Target, Current and
+	// Sound widgets in a row of the screen.
+	static void Button(InputCore.SimpleButton button, string identifier, string control, int row)
+	{
+		button.identifier = identifier;
+		button.button = control;
+		Slider<IntSlider>(identifier + " Target", 0, row).minValue = 0;
+		Slider<IntSlider>(identifier + " Current", 1, row).minValue = 0;
+		Slider<IntSlider>(identifier + " Sound", 2, row).minValue = -1;
+	}
+
+	static void Direction(InputCore.DirectionalInput input, string identifier, string x, string y, int row)
+	{
+		input.identifier = identifier;
+		input.xAxis = x;
+		input.yAxis = y;
+		Slider<Thumbstick>(identifier + " Target", 0, row);
+		Slider<Thumbstick>(identifier + " Current", 1, row);
+		Slider<FloatSlider>(identifier + " Sound", 2, row).minValue = -1;
+	}
+
+	static T Slider<T>(string label, int x, int y) where T : NiModularBase
+	{
+		GameObject go = new GameObject(label);
+		go.transform.position = new Vector3(x * 2, -y, 0);
+		T widget = go.AddComponent<T>();
+		typeof(T).GetField("label").SetValue(widget, label);
+		typeof(T).GetField("xPosition").SetValue(widget, x);
+		typeof(T).GetField("yPosition").SetValue(widget, y);
+		return widget;
+	}
+
+	static void Level()
+	{
+		Octopus();
+		GameObject core = new GameObject("Input Core");
+		core.AddComponent<AudioSource>();
+		InputCore input = core.AddComponent<InputCore>();
+		Button(input.a, "A", "Action1", 0);
+		Button(input.b, "B", "Action2", 1);
+		Button(input.x, "X", "Action3", 2);
+		Button(input.y, "Y", "Action4", 3);
+		Direction(input.leftThumb, "Left Stick", "LeftStickX", "LeftStickY", 4);
+		Direction(input.rightThumb, "Right Stick", "RightStickX", "RightStickY", 6);
+		Direction(input.dPad, "D-Pad", null, null, 8);
+		input.dPad.useButtons = true;
+		input.dPad.buttonLeft = "DPadLeft";
+		input.dPad.buttonRight = "DPadRight";
+		input.dPad.buttonUp = "DPadUp";
+		input.dPad.buttonDown = "DPadDown";
+		Button(input.leftBumper, "Left Bumper", "LeftBumper", 10);
+		Button(input.rightBumper, "Right Bumper", "RightBumper", 11);
+		Button(input.leftTrigger, "Left Trigger", "LeftTrigger", 12);
+		Button(input.rightTrigger, "Right Trigger", "RightTrigger", 13);
+		input.winSlider = Slider<FloatSlider>("Win", 3, 0);
+		input.titleSlider = Slider<FloatSlider>("Title", 3, 1);
+		input.completenessSlider = Slider<FloatSlider>("Completeness", 3, 2);
+		input.completenessSlider.minValue = -1;
+
+		MirerexDevice mirerex = new GameObject("Mirerex").AddComponent<MirerexDevice>();
+		mirerex.transform.position = new Vector3(8, 0, 0);
+		mirerex.successSound = new GameObject("Success Sound").AddComponent<AudioSource>();
+		mirerex.failSound = new GameObject("Fail Sound").AddComponent<AudioSource>();
+		mirerex.successSound.transform.parent = mirerex.failSound.transform.parent = mirerex.transform;
+		Program.Connect(input.completenessSlider, input.completenessSlider.sliderValue, mirerex, mirerex.input);
+
+		GameObject floater = Engine.MakePrefab(new GameObject("Floater"));
+		floater.AddComponent<Renderer>();
+		JalribexDevice jalribex = new GameObject("Jalribex").AddComponent<JalribexDevice>();
+		jalribex.transform.position = new Vector3(8, -4, 0);
+		jalribex.floaters = new JalribexDevice.Floater[3];
+		for (int i = 0; i < 3; i++)
+		{
+			jalribex.floaters[i] = new JalribexDevice.Floater { prefab = floater, distance = 1 + i, angleOffset = i * 120, inputToAngleOffset = 1, subToAngle = 0 };
+		}
+		Thumbstick stick = GameObject.Find("Left Stick Current").GetComponent<Thumbstick>();
+		Program.Connect(stick, stick.angle, jalribex, jalribex.angleInput);
+		Program.Connect(stick, stick.magnitude, jalribex, jalribex.magnitudeInput);
+
+		GameObject camera = new GameObject("Camera");
+		camera.transform.position = new Vector3(0, 0, -10);
+		camera.AddComponent<CameraRotator>();
+		camera.AddComponent<EnableCameraDepthInForward>();
 	}
 }

@@ -199,8 +199,8 @@ public class InputCore : MonoBehaviour
          float x;
          float y;
 
-         // In button mode each axis is -1, 0 or +1, and opposite buttons cancel. Up gives y = -1
-         // and down gives +1.
+         // In button mode each axis is -1, 0 or +1, and opposite buttons cancel. Up gives y = +1
+         // and down gives -1, as on the sticks.
          if (useButtons == false)
          {
             x = inputDevice.GetControlByName(xAxis);
@@ -211,8 +211,8 @@ public class InputCore : MonoBehaviour
             x = (inputDevice.GetControlByName(buttonLeft)) ? -1 : 0;
             x += (inputDevice.GetControlByName(buttonRight)) ? 1 : 0;
 
-            y = (inputDevice.GetControlByName(buttonUp)) ? -1 : 0;
-            y += (inputDevice.GetControlByName(buttonDown)) ? 1 : 0;
+            y = (inputDevice.GetControlByName(buttonUp)) ? 1 : 0;
+            y -= (inputDevice.GetControlByName(buttonDown)) ? 1 : 0;
          }
 
          // Atan2 returns -180..180. With x = y = 0 it returns 0, but magnitude is then 0 too.
@@ -361,9 +361,9 @@ public class InputCore : MonoBehaviour
             completeness += inputList[i].correctness / inputList.Length;
          }
 
-         // Progress also fills when the controls are almost exactly inverted. It fills in 2.5 s
-         // and drains at 1 per second when the match slips.
-         if (completeness >= 0.99f || completeness <= -0.98f)
+         // Progress fills in 2.5 s while the controls match and drains at 1 per second when the
+         // match slips.
+         if (completeness >= 0.99f)
          {
             winAmount = Mathf.Min(winAmount + Time.deltaTime * 0.4f, 1);
          }

@@ -23,7 +23,7 @@ namespace UnityEngine
 		public static List<string> Screen = new List<string>();
 		/// <summary>Every message that Debug printed.</summary>
 		public static List<string> Log = new List<string>();
-		public static bool QuitRequested { get; internal set; }
+		public static bool QuitRequested { get; set; }
 		public static string LoadedScene { get; private set; }
 
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
@@ -49,7 +49,7 @@ namespace UnityEngine
 			{
 				List<Component> made = pendingAwake;
 				pendingAwake = null;
-				foreach (Component c in made) if (!c.destroyed && c.gameObject.activeInHierarchy) Awake(c);
+				foreach (Component c in made) if (!c.destroyed && c.gameObject.activeInHierarchy && !c.gameObject.isAsset) Awake(c);
 			}
 		}
 
