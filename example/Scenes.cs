@@ -1,3 +1,4 @@
+using InControl;
 using UnityEngine;
 
 /// <summary>
@@ -10,6 +11,19 @@ public static class Scenes
 		Engine.RegisterScene("Init", Init);
 		Engine.RegisterScene("Menu", Menu);
 		Engine.RegisterScene("Level", Level);
+		Engine.RegisterScene("BasicExample", () => Cube<BasicExample.CubeController>("Cube"));
+		Engine.RegisterScene("CustomProfileExample", () =>
+		{
+			InputManager.AddCustomProfile(new CustomProfileExample.KeyboardAndMouseProfile());
+			Cube<CustomProfileExample.CubeController>("Cube");
+		});
+		Engine.RegisterScene("GyroExample", () =>
+		{
+			InputManager.AddCustomProfile(new GyroProfile());
+			Cube<GyroExample.CubeController>("Cube");
+		});
+		Engine.RegisterScene("MultiplayerExample", Multiplayer);
+		Engine.RegisterScene("InterfaceMovement", InterfaceMovement);
 	}
 
 	/// <summary>The managers that the scripts ask NiOctopus for, with blank placeholder textures.</summary>
@@ -147,5 +161,70 @@ public static class Scenes
 		camera.transform.position = new Vector3(0, 0, -10);
 		camera.AddComponent<CameraRotator>();
 		camera.AddComponent<EnableCameraDepthInForward>();
+	}
+
+	/// <summary>Tilt through the gyro drives the left stick.</summary>
+	class GyroProfile : UnityInputDeviceProfile
+	{
+		public GyroProfile()
+		{
+			Name = "Gyro";
+			AnalogMappings = new[]
+			{
+				new InputControlMapping { Handle = "Tilt X", Target = InputControlType.LeftStickX, Source = new UnityGyroAxisSource(UnityGyroAxisSource.GyroAxis.X), Raw = true },
+				new InputControlMapping { Handle = "Tilt Y", Target = InputControlType.LeftStickY, Source = new UnityGyroAxisSource(UnityGyroAxisSource.GyroAxis.Y), Raw = true }
+			};
+		}
+	}
+
+	static T Cube<T>(string name) where T : Component
+	{
+		if (GameObject.Find("Octopus") == null) Octopus();
+		GameObject cube = new GameObject(name);
+		cube.AddComponent<Renderer>();
+		return cube.AddComponent<T>();
+	}
+
+	static void Multiplayer()
+	{
+		for (int i = 0; i < 4; i++)
+		{
+			MultiplayerExample.CubeController cube = Cube<MultiplayerExample.CubeController>("Cube " + i);
+			cube.playerNum = i;
+			cube.transform.position = new Vector3(i * 3 - 4.5f, 0, 0);
+		}
+	}
+
+	// A 3 by 3 grid of buttons linked to their neighbours, focused in the middle.
+	static void InterfaceMovement()
+	{
+		Octopus();
+		InterfaceMovement.ButtonManager manager = new GameObject("Button Manager").AddComponent<InterfaceMovement.ButtonManager>();
+		InterfaceMovement.Button[,] grid = new InterfaceMovement.Button[3, 3];
+		for (int row = 0; row < 3; row++)
+		{
+			for (int column = 0; column < 3; column++)
+			{
+				InterfaceMovement.Button button = Cube<InterfaceMovement.Button>("Button " + row + "," + column);
+				button.transform.parent = manager.transform;
+				button.transform.position = new Vector3(column * 2, -row * 2, 0);
+				grid[row, column] = button;
+			}
+		}
+		for (int row = 0; row < 3; row++)
+		{
+			for (int column = 0; column < 3; column++)
+			{
+				InterfaceMovement.Button button = grid[row, column];
+				if (row > 0) button.up = grid[row - 1, column];
+				if (row < 2) button.down = grid[row + 1, column];
+				if (column > 0) button.left = grid[row, column - 1];
+				if (column < 2) button.right = grid[row, column + 1];
+			}
+		}
+		manager.focusedButton = grid[1, 1];
+		GameObject focus = new GameObject("Button Focus");
+		focus.transform.parent = manager.transform;
+		focus.AddComponent<InterfaceMovement.ButtonFocus>();
 	}
 }

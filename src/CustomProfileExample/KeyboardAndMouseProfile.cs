@@ -80,6 +80,7 @@ namespace CustomProfileExample
 				new InputControlMapping
 				{
 					Handle = "Move X",
+					Target = InputControlType.LeftStickX,
 					Source = KeyCodeAxis( KeyCode.A, KeyCode.D )
 				},
 				new InputControlMapping
@@ -91,6 +92,7 @@ namespace CustomProfileExample
 				new InputControlMapping
 				{
 					Handle = "Move X Alternate",
+					Target = InputControlType.LeftStickX,
 					Source = KeyCodeAxis( KeyCode.LeftArrow, KeyCode.RightArrow )
 				},
 				new InputControlMapping
