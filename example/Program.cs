@@ -86,7 +86,7 @@ public static class Program
 
 	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
-	// The last frame's screen text, then each active object with what it shows.
+	// The last frame's screen text, each active object with what it shows, then the gizmos drawn.
 	static void Show(List<string> output)
 	{
 		output.Add("scene " + Engine.LoadedScene);
@@ -102,5 +102,6 @@ public static class Program
 			if (light != null) text += " light " + light.intensity.ToString("F2", CultureInfo.InvariantCulture);
 			output.Add(text);
 		}
+		foreach (string line in Engine.DrawGizmos()) output.Add("gizmo " + line);
 	}
 }

@@ -28,3 +28,15 @@ static class Scene
 		return f;
 	}
 }
+
+/// <summary>An Iterator that counts the impulses pushed into its output.</summary>
+static class Counter
+{
+	public static Iterator Make(NiModularBase from, NiModularBase.Port port)
+	{
+		Iterator counter = Scene.Add<Iterator>("Counter");
+		counter.size = 100000;
+		Program.Connect(from, port, counter, counter.output);
+		return counter;
+	}
+}

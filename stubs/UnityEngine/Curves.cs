@@ -38,6 +38,7 @@ namespace UnityEngine
 			while (time > keys[i + 1].time) i++;
 			Keyframe k0 = keys[i], k1 = keys[i + 1];
 			float dt = k1.time - k0.time;
+			if (dt <= 0) return k1.value;
 			float s = (time - k0.time) / dt, s2 = s * s, s3 = s2 * s;
 			return (2 * s3 - 3 * s2 + 1) * k0.value + (s3 - 2 * s2 + s) * dt * k0.outTangent
 				+ (-2 * s3 + 3 * s2) * k1.value + (s3 - s2) * dt * k1.inTangent;

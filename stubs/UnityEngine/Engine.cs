@@ -47,9 +47,11 @@ namespace UnityEngine
 			try { builder(); }
 			finally
 			{
-				List<Component> made = pendingAwake;
+				// Each component on an object that the scene holds active awakes, even where an
+				// earlier Awake deactivates it.
+				List<Component> made = pendingAwake.FindAll(c => c.gameObject.activeInHierarchy && !c.gameObject.isAsset);
 				pendingAwake = null;
-				foreach (Component c in made) if (!c.destroyed && c.gameObject.activeInHierarchy && !c.gameObject.isAsset) Awake(c);
+				foreach (Component c in made) if (!c.destroyed) Awake(c);
 			}
 		}
 
