@@ -92,8 +92,8 @@ namespace UnityEngine
 			Send("Update");
 			foreach (Coroutine co in coroutines.ToArray())
 			{
-				if (co.owner == null || !co.owner.gameObject.activeInHierarchy) { if (co.owner == null) coroutines.Remove(co); continue; }
-				if (Time.frameCount >= co.resumeFrame && Time.time >= co.resumeTime - 1E-04) Resume(co);
+				if (co.owner == null) coroutines.Remove(co);
+				else if (co.owner.gameObject.activeInHierarchy && Time.frameCount >= co.resumeFrame && Time.time >= co.resumeTime - 1E-04) Resume(co);
 			}
 			foreach (Event e in Input.TakeEvents())
 			{
@@ -212,7 +212,9 @@ namespace UnityEngine
 			foreach (Transform child in original.transform.children) Clone(child.gameObject, copy.transform);
 			if (parent == null)
 			{
-				if (pendingAwake != null) pendingAwake.AddRange(copy.components);
+				List<GameObject> tree = new List<GameObject>();
+				Collect(copy, tree);
+				if (pendingAwake != null) foreach (GameObject g in tree) pendingAwake.AddRange(g.components);
 				else if (copy.activeInHierarchy) Activated(copy);
 			}
 			return copy;

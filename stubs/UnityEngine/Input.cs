@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, A, D, F, S, W, Space, Escape, UpArrow, DownArrow, LeftArrow, RightArrow }
+	public enum KeyCode { None, A, D, F, S, W, Space, UpArrow, DownArrow, LeftArrow, RightArrow }
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
@@ -75,7 +75,6 @@ namespace UnityEngine
 
 		internal static void EndFrame() { axes.Clear(); }
 
-		public static bool GetKey(string name) { return held.Contains(name); }
 		public static bool GetKey(KeyCode key) { return held.Contains(Name(key)); }
 		public static bool GetKeyDown(string name) { return down.Contains(name); }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
