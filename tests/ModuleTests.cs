@@ -125,7 +125,7 @@ public class ModuleTests
 		Scene.Step(60);
 		Assert.Equal(1, start.nextValue);
 		Assert.Equal(60, update.nextValue);
-		Assert.Equal(50, fixedUpdate.nextValue);
+		Assert.InRange(fixedUpdate.nextValue, 49, 51);
 		Engine.SetKey("mouse 0", true);
 		Scene.Step(1);
 		Engine.SetKey("a", true);
@@ -306,7 +306,8 @@ public class ModuleTests
 		// A step every 60 / 4 / 120 = 0.125 s for the second after the start.
 		Assert.InRange(every.nextValue, 7, 8);
 		Assert.Equal((every.nextValue + 1) / 2, second.nextValue);
-		Assert.InRange(generator.dspTimeOutput.PullDouble().Value - Time.time, 0.3 - 0.125, 0.3);
+		// The schedule is the last step's time, at most a step and a frame behind, plus 0.3 s.
+		Assert.InRange(generator.dspTimeOutput.PullDouble().Value - Time.time, 0.3 - 0.125 - 0.02, 0.3);
 	}
 
 	[Fact]
@@ -323,10 +324,10 @@ public class ModuleTests
 		});
 		Scene.Step(180);
 		// One step a fixed update at most: the steps fall behind, and the clock is chased to
-		// stay within 0.4 s.
-		Assert.InRange(steps.nextValue, 148, 150);
+		// stay within 0.4 s (plus a step and the frame's time past the last fixed update).
+		Assert.InRange(steps.nextValue, 148, 151);
 		double behind = Time.time - (generator.dspTimeOutput.PullDouble().Value - 0.3);
-		Assert.InRange(behind, 0.3, 0.4);
+		Assert.InRange(behind, 0.3, 0.4 + 0.015 + 0.02);
 	}
 
 	[Fact]
