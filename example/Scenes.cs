@@ -11,14 +11,20 @@ public static class Scenes
 		Engine.RegisterScene("Init", Init);
 		Engine.RegisterScene("Menu", Menu);
 		Engine.RegisterScene("Level", Level);
-		Engine.RegisterScene("BasicExample", () => Cube<BasicExample.CubeController>("Cube"));
+		Engine.RegisterScene("BasicExample", () =>
+		{
+			Octopus();
+			Cube<BasicExample.CubeController>("Cube");
+		});
 		Engine.RegisterScene("CustomProfileExample", () =>
 		{
+			Octopus();
 			InputManager.AddCustomProfile(new CustomProfileExample.KeyboardAndMouseProfile());
 			Cube<CustomProfileExample.CubeController>("Cube");
 		});
 		Engine.RegisterScene("GyroExample", () =>
 		{
+			Octopus();
 			InputManager.AddCustomProfile(new GyroProfile());
 			Cube<GyroExample.CubeController>("Cube");
 		});
@@ -179,7 +185,6 @@ public static class Scenes
 
 	static T Cube<T>(string name) where T : Component
 	{
-		if (GameObject.Find("Octopus") == null) Octopus();
 		GameObject cube = new GameObject(name);
 		cube.AddComponent<Renderer>();
 		return cube.AddComponent<T>();
@@ -187,6 +192,7 @@ public static class Scenes
 
 	static void Multiplayer()
 	{
+		Octopus();
 		for (int i = 0; i < 4; i++)
 		{
 			MultiplayerExample.CubeController cube = Cube<MultiplayerExample.CubeController>("Cube " + i);
