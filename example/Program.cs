@@ -35,8 +35,6 @@ public static class Program
 	/// <summary>Stores a connection on both ports, as the NiModular editor does.</summary>
 	public static void Connect(NiModularBase a, NiModularBase.Port portA, NiModularBase b, NiModularBase.Port portB)
 	{
-		a.AssignIdentifiers();
-		b.AssignIdentifiers();
 		portA.connections.Add(new NiModularBase.Port.Connection { targetComponent = b, targetIdentifier = portB.identifier });
 		portB.connections.Add(new NiModularBase.Port.Connection { targetComponent = a, targetIdentifier = portA.identifier });
 	}
@@ -47,7 +45,7 @@ public static class Program
 		InputDevice pad;
 		if (!pads.TryGetValue(n, out pad))
 		{
-			pads[n] = pad = new InputDevice("Gamepad " + n);
+			pads[n] = pad = new InputDevice();
 			InputManager.AttachDevice(pad);
 		}
 		return pad;
@@ -66,20 +64,36 @@ public static class Program
 				int frames = words.Length > 1 ? int.Parse(words[1]) : 1;
 				for (int i = 0; i < frames && !Engine.QuitRequested; i++) Engine.Step();
 				break;
-			case "key": Engine.SetKey(rest, true); break;
-			case "release": Engine.SetKey(rest, false); break;
+			case "key":
+				Engine.SetKey(rest, true);
+				break;
+			case "release":
+				Engine.SetKey(rest, false);
+				break;
 			case "pad":
 				Pad(int.Parse(words[1])).SetValue((InputControlType)Enum.Parse(typeof(InputControlType), words[2]), Number(words[3]));
 				break;
-			case "mouse": Engine.SetPointer(Number(words[1]), Number(words[2])); break;
+			case "mouse":
+				Engine.SetPointer(Number(words[1]), Number(words[2]));
+				break;
 			case "axis":
 				Engine.SetAxis(rest.Substring(0, rest.LastIndexOf(' ')), Number(words[words.Length - 1]));
 				break;
-			case "touch": Engine.Touch(); break;
-			case "tilt": Engine.SetGyro(Quaternion.Euler(Number(words[1]), Number(words[2]), Number(words[3]))); break;
-			case "seed": UnityEngine.Random.seed = int.Parse(words[1]); break;
-			case "show": Show(output); break;
-			default: output.Add("unknown command: " + words[0]); break;
+			case "touch":
+				Engine.Touch();
+				break;
+			case "tilt":
+				Engine.SetGyro(Quaternion.Euler(Number(words[1]), Number(words[2]), Number(words[3])));
+				break;
+			case "seed":
+				UnityEngine.Random.seed = int.Parse(words[1]);
+				break;
+			case "show":
+				Show(output);
+				break;
+			default:
+				output.Add("unknown command: " + words[0]);
+				break;
 		}
 		return output;
 	}
@@ -90,7 +104,7 @@ public static class Program
 	static void Show(List<string> output)
 	{
 		output.Add("scene " + Engine.LoadedScene);
-		foreach (string text in Engine.Screen) output.Add("  " + text);
+		foreach (string text in Engine.ScreenText) output.Add("  " + text);
 		foreach (GameObject go in Engine.Objects())
 		{
 			string text = go.name + " at " + go.transform.position + " rotation " + go.transform.rotation;
@@ -98,8 +112,6 @@ public static class Program
 			if (renderer != null) text += " colour " + renderer.material.color;
 			AudioSource audio = go.GetComponent<AudioSource>();
 			if (audio != null) text += (audio.isPlaying ? " playing" : " silent") + " volume " + audio.volume.ToString("F2", CultureInfo.InvariantCulture) + " pitch " + audio.pitch.ToString("F2", CultureInfo.InvariantCulture);
-			Light light = go.GetComponent<Light>();
-			if (light != null) text += " light " + light.intensity.ToString("F2", CultureInfo.InvariantCulture);
 			output.Add(text);
 		}
 		foreach (string line in Engine.DrawGizmos()) output.Add("gizmo " + line);

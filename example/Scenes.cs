@@ -25,7 +25,7 @@ public static class Scenes
 		Engine.RegisterScene("GyroExample", () =>
 		{
 			Octopus();
-			InputManager.AddCustomProfile(new GyroProfile());
+			InputManager.AddCustomProfile(new GyroExample.GyroProfile());
 			Cube<GyroExample.CubeController>("Cube");
 		});
 		Engine.RegisterScene("MultiplayerExample", Multiplayer);
@@ -167,20 +167,6 @@ public static class Scenes
 		camera.transform.position = new Vector3(0, 0, -10);
 		camera.AddComponent<CameraRotator>();
 		camera.AddComponent<EnableCameraDepthInForward>();
-	}
-
-	/// <summary>Tilt through the gyro drives the left stick.</summary>
-	class GyroProfile : UnityInputDeviceProfile
-	{
-		public GyroProfile()
-		{
-			Name = "Gyro";
-			AnalogMappings = new[]
-			{
-				new InputControlMapping { Handle = "Tilt X", Target = InputControlType.LeftStickX, Source = new UnityGyroAxisSource(UnityGyroAxisSource.GyroAxis.X), Raw = true },
-				new InputControlMapping { Handle = "Tilt Y", Target = InputControlType.LeftStickY, Source = new UnityGyroAxisSource(UnityGyroAxisSource.GyroAxis.Y), Raw = true }
-			};
-		}
 	}
 
 	static T Cube<T>(string name) where T : Component

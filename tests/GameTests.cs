@@ -40,7 +40,6 @@ public class GameTests
 		pad.SetValue(InputControlType.DPadDown, dy < 0 ? 1 : 0);
 	}
 
-	// G1
 	[Fact]
 	public void InitLoadsTheMenu()
 	{
@@ -49,7 +48,6 @@ public class GameTests
 		Assert.Equal("Menu", Engine.LoadedScene);
 	}
 
-	// G2
 	[Fact]
 	public void AnyKeyButEscapeCountsDownToTheLevel()
 	{
@@ -73,7 +71,6 @@ public class GameTests
 		Engine.SetKey("a", false);
 	}
 
-	// G3
 	[Fact]
 	public void TheFirstFaderIsDestroyedAndLaterOnesFade()
 	{
@@ -88,7 +85,6 @@ public class GameTests
 		Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), Find<Renderer>("Menu Fader").material.GetColor("_Color"));
 	}
 
-	// G4
 	[Fact]
 	public void TheRoundDrawsItsRandomTargets()
 	{
@@ -103,7 +99,6 @@ public class GameTests
 		Assert.False(core.leftTrigger.targetState && core.rightTrigger.targetState);
 	}
 
-	// G5
 	[Fact]
 	public void EachFrameScoresTheControlsAndFillsOrDrainsTheWin()
 	{
@@ -125,7 +120,6 @@ public class GameTests
 		Assert.Equal(core.a.targetState ? 0 : -1, Int("A Sound"));
 	}
 
-	// G6
 	[Fact]
 	public void AWonRoundPlaysRaisesTheTitleAndReturnsToTheMenu()
 	{
@@ -145,7 +139,6 @@ public class GameTests
 		Assert.Equal("Menu", Engine.LoadedScene);
 	}
 
-	// G7
 	[Fact]
 	public void MirerexMixesSuccessAndFailThroughTheCurves()
 	{
@@ -168,7 +161,6 @@ public class GameTests
 		Assert.Equal(0.6f, mirerex.failSound.volume, 2);
 	}
 
-	// G8
 	[Fact]
 	public void FloatersCircleTheJalribexByTheLeftStick()
 	{
@@ -185,7 +177,6 @@ public class GameTests
 		}
 	}
 
-	// G9 and G10
 	[Fact]
 	public void TheLevelCameraSwaysAndRendersDepth()
 	{
@@ -211,7 +202,9 @@ public class GameTests
 		Program.Pad(0).SetValue(InputControlType.DPadUp, 1);
 		Stick("LeftStickX", "LeftStickY", 100);
 		Scene.Step(1);
-		button.Update(); stick.Update(); dPad.Update();
+		button.Update();
+		stick.Update();
+		dPad.Update();
 		Assert.Equal(1f, button.correctness);
 		Assert.Equal(1f, stick.correctness, 4); // 10 degrees off snaps to the target
 		Assert.Equal(1f, dPad.correctness, 4); // up is 90 degrees
@@ -220,7 +213,9 @@ public class GameTests
 		Program.Pad(0).SetValue(InputControlType.DPadLeft, 1);
 		Stick("LeftStickX", "LeftStickY", 135);
 		Scene.Step(1);
-		button.Update(); stick.Update(); dPad.Update();
+		button.Update();
+		stick.Update();
+		dPad.Update();
 		Assert.Equal(-1f, button.correctness);
 		Assert.Equal(0.5f, stick.correctness, 4); // 45 degrees off at full tilt
 		Assert.Equal(0.5f, dPad.correctness, 4); // the diagonal's 1.98 clamps to 1

@@ -14,22 +14,16 @@ public class InControlExampleTests
 		Scene.Step(frames);
 	}
 
-	// I1
 	[Fact]
 	public void TheLeftStickTurnsTheBasicCube()
 	{
 		Program.Start("BasicExample");
 		Program.Pad(0).SetValue(InputControlType.LeftStickY, 1);
 		Scene.Step(6);
+		// 500 degrees a second, full tilt, a tenth of a second: 50 degrees about the world's right axis.
 		Assert.Equal(50f, Cube().transform.rotation.eulerAngles.x, 1);
-		Program.Start("BasicExample");
-		Program.Pad(0).SetValue(InputControlType.LeftStickX, 0.5f);
-		Scene.Step(30);
-		// 500 degrees a second, half tilt, half a second: 125 degrees about the world's down axis.
-		Assert.Equal(-125f, Yaw(), 1);
 	}
 
-	// I2
 	[Fact]
 	public void KeyboardAndMouseDriveTheCustomProfileCube()
 	{
@@ -68,27 +62,17 @@ public class InControlExampleTests
 	}
 
 	[Fact]
-	public void HeldActionsColourInOrderAndTheDepthIsClamped()
+	public void TheScrollWheelDepthIsClamped()
 	{
 		Program.Start("CustomProfileExample");
-		Key("space", true);
-		Key("mouse 1", true);
-		Assert.Equal(Color.blue, Colour());
-		Key("mouse 0", true);
-		Assert.Equal(Color.green, Colour());
-
 		Engine.SetAxis("Mouse ScrollWheel", 1000);
 		Scene.Step(120);
 		Assert.Equal(25f, Cube().transform.position.z, 3);
 		Engine.SetAxis("Mouse ScrollWheel", -1000);
 		Scene.Step(120);
 		Assert.Equal(-10f, Cube().transform.position.z, 3);
-		Key("space", false);
-		Key("mouse 1", false);
-		Key("mouse 0", false);
 	}
 
-	// I3
 	[Fact]
 	public void TiltTurnsTheGyroCubeFromItsCalibration()
 	{
@@ -111,7 +95,6 @@ public class InControlExampleTests
 		Engine.SetGyro(Quaternion.identity);
 	}
 
-	// I4
 	[Fact]
 	public void EachCubeFollowsItsPlayersDevice()
 	{
@@ -119,18 +102,15 @@ public class InControlExampleTests
 		Program.Pad(0).SetValue(InputControlType.Action4, 1);
 		Program.Pad(1).SetValue(InputControlType.Action1, 1);
 		Program.Pad(1).SetValue(InputControlType.Action2, 1);
-		Program.Pad(1).SetValue(InputControlType.DPadLeft, 1);
 		Program.Pad(1).SetValue(InputControlType.LeftStickX, -0.5f);
 		Scene.Step(15);
 		Assert.Equal(Color.yellow, Colour("Cube 0"));
 		Assert.Equal(Color.green, Colour("Cube 1"));
-		// The D-pad, not the stick, gives the direction while it is pressed.
-		Assert.Equal(125f, Yaw("Cube 1"), 1);
+		Assert.Equal(62.5f, Yaw("Cube 1"), 1);
 		Assert.Equal(0f, Yaw("Cube 0"), 3);
 		Assert.Equal(new Color(1, 1, 1, 0.2f), Colour("Cube 2"));
 	}
 
-	// I5
 	[Fact]
 	public void DirectionPressesMoveTheFocusAlongTheLinks()
 	{

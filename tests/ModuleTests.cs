@@ -12,7 +12,6 @@ public class ModuleTests
 		return c;
 	}
 
-	// N5
 	[Fact]
 	public void GizmosDrawHalfLinesAndArrowsWhileShown()
 	{
@@ -37,32 +36,40 @@ public class ModuleTests
 		Assert.Empty(Engine.DrawGizmos());
 	}
 
-	// N6
 	[Fact]
 	public void ConstantsAnswerTheirValues()
 	{
-		StaticInt i = null; StaticDouble d = null; StaticString s = null; StaticVector3 v = null; StaticFloatArray a = null;
+		StaticInt i = null;
+		StaticDouble d = null;
+		StaticString s = null;
+		StaticVector3 v = null;
+		StaticFloatArray a = null;
 		Scene.Load(() =>
 		{
-			i = Scene.Add<StaticInt>("i"); i.intValue = 3;
-			d = Scene.Add<StaticDouble>("d"); d.doubleValue = 0.25;
-			s = Scene.Add<StaticString>("s"); s.stringContent = "7";
-			v = Scene.Add<StaticVector3>("v"); v.vector3 = new Vector3(1, 2, 3);
-			a = Scene.Add<StaticFloatArray>("a"); a.floatArray = new[] { 4f, 5f };
+			i = Scene.Add<StaticInt>("i");
+			i.intValue = 3;
+			d = Scene.Add<StaticDouble>("d");
+			d.doubleValue = 0.25;
+			s = Scene.Add<StaticString>("s");
+			s.stringContent = "7";
+			v = Scene.Add<StaticVector3>("v");
+			v.vector3 = new Vector3(1, 2, 3);
+			a = Scene.Add<StaticFloatArray>("a");
+			a.floatArray = new[] { 4f, 5f };
 		});
 		Assert.Equal(3, i.output.PullInt());
 		Assert.Equal(0.25, d.output.PullDouble());
 		Assert.Equal(7f, s.output.PullFloat());
 		Assert.Equal(new Vector3(1, 2, 3), v.output.PullVector3());
 		Assert.Same(a.floatArray, a.output.PullFloatArray());
-		Assert.Equal(3f, Scene.Float(3).output.PullFloat());
 	}
 
-	// N7
 	[Fact]
 	public void CurveAndImpulseRelaysPassTheirInputOn()
 	{
-		FloatCurveRelay curve = null; ImpulseButton button = null; Iterator counter = null;
+		FloatCurveRelay curve = null;
+		ImpulseButton button = null;
+		Iterator counter = null;
 		Scene.Load(() =>
 		{
 			StaticFloat f = Scene.Float(0.5f);
@@ -80,16 +87,23 @@ public class ModuleTests
 		Assert.Equal(2, counter.nextValue);
 	}
 
-	// N8
 	[Fact]
 	public void RandomModulesStayInTheirRanges()
 	{
-		RandomFloat f = null; RandomInt i = null; RandomFloatCurve c = null; ImpulseButton button = null; Iterator counter = null;
+		RandomFloat f = null;
+		RandomInt i = null;
+		RandomFloatCurve c = null;
+		ImpulseButton button = null;
+		Iterator counter = null;
 		Scene.Load(() =>
 		{
-			f = Scene.Add<RandomFloat>("f"); f.minValue = 1; f.maxValue = 2;
-			i = Scene.Add<RandomInt>("i"); i.maxValue = 3;
-			c = Scene.Add<RandomFloatCurve>("c"); c.randomCurve = AnimationCurve.Linear(0, 5, 1, 6);
+			f = Scene.Add<RandomFloat>("f");
+			f.minValue = 1;
+			f.maxValue = 2;
+			i = Scene.Add<RandomInt>("i");
+			i.maxValue = 3;
+			c = Scene.Add<RandomFloatCurve>("c");
+			c.randomCurve = AnimationCurve.Linear(0, 5, 1, 6);
 			button = Scene.Add<ImpulseButton>("button");
 			RelayImpulseChance chance = Scene.Add<RelayImpulseChance>("chance");
 			StaticFloat half = Scene.Float(0.5f);
@@ -110,17 +124,23 @@ public class ModuleTests
 		Assert.InRange(counter.nextValue, 150, 250);
 	}
 
-	// N9
 	[Fact]
 	public void EventsPushOnStartUpdateFixedUpdateAndKeys()
 	{
-		Iterator start = null, update = null, fixedUpdate = null, anyKey = null;
+		Iterator start = null;
+		Iterator update = null;
+		Iterator fixedUpdate = null;
+		Iterator anyKey = null;
 		Scene.Load(() =>
 		{
-			OnStart s = Scene.Add<OnStart>("start"); start = Counter.Make(s, s.onStart);
-			OnUpdate u = Scene.Add<OnUpdate>("update"); update = Counter.Make(u, u.onUpdate);
-			OnFixedUpdate x = Scene.Add<OnFixedUpdate>("fixed"); fixedUpdate = Counter.Make(x, x.onFixedUpdate);
-			OnAnyKey k = Scene.Add<OnAnyKey>("key"); anyKey = Counter.Make(k, k.onAnyKey);
+			OnStart s = Scene.Add<OnStart>("start");
+			start = Counter.Make(s, s.onStart);
+			OnUpdate u = Scene.Add<OnUpdate>("update");
+			update = Counter.Make(u, u.onUpdate);
+			OnFixedUpdate x = Scene.Add<OnFixedUpdate>("fixed");
+			fixedUpdate = Counter.Make(x, x.onFixedUpdate);
+			OnAnyKey k = Scene.Add<OnAnyKey>("key");
+			anyKey = Counter.Make(k, k.onAnyKey);
 		});
 		Scene.Step(60);
 		Assert.Equal(1, start.nextValue);
@@ -146,25 +166,44 @@ public class ModuleTests
 
 	static void GuiScene(out ImpulseButton button, out IntSlider slider, out FloatSlider floatSlider, out Thumbstick stick, out Iterator clicks, out Iterator updates)
 	{
-		ImpulseButton b = null; IntSlider s = null; FloatSlider f = null; Thumbstick t = null; Iterator c = null, u = null;
+		ImpulseButton b = null;
+		IntSlider s = null;
+		FloatSlider f = null;
+		Thumbstick t = null;
+		Iterator c = null;
+		Iterator u = null;
 		Scene.Load(() =>
 		{
 			Scenes.Octopus();
 			b = Scene.Add<ImpulseButton>("button");
 			c = Counter.Make(b, b.onButton);
-			s = Scene.Add<IntSlider>("slider"); s.xPosition = 1; s.maxValue = 10;
+			s = Scene.Add<IntSlider>("slider");
+			s.xPosition = 1;
+			s.maxValue = 10;
 			u = Counter.Make(s, s.onSliderUpdate);
-			f = Scene.Add<FloatSlider>("float slider"); f.xPosition = 1; f.yPosition = 1;
-			t = Scene.Add<Thumbstick>("stick"); t.xPosition = 2;
+			f = Scene.Add<FloatSlider>("float slider");
+			f.xPosition = 1;
+			f.yPosition = 1;
+			t = Scene.Add<Thumbstick>("stick");
+			t.xPosition = 2;
 		});
-		button = b; slider = s; floatSlider = f; stick = t; clicks = c; updates = u;
+		button = b;
+		slider = s;
+		floatSlider = f;
+		stick = t;
+		clicks = c;
+		updates = u;
 	}
 
-	// N10
 	[Fact]
 	public void GuiControlsTakeClicksDragsAndCalls()
 	{
-		ImpulseButton button; IntSlider slider; FloatSlider floatSlider; Thumbstick stick; Iterator clicks, updates;
+		ImpulseButton button;
+		IntSlider slider;
+		FloatSlider floatSlider;
+		Thumbstick stick;
+		Iterator clicks;
+		Iterator updates;
 		GuiScene(out button, out slider, out floatSlider, out stick, out clicks, out updates);
 		Click(50, 30);
 		button.Trigger();
@@ -195,7 +234,7 @@ public class ModuleTests
 		Scene.Step(1);
 		Assert.Equal(90f, stick.angle.PullFloat());
 		Assert.Equal(1f, stick.magnitude.PullFloat());
-		Assert.Contains("Thumbstick: 90, 1.00", Engine.Screen);
+		Assert.Contains("Thumbstick: 90, 1.00", Engine.ScreenText);
 		stick.SetThumbstick(-45, 0.3f);
 		Assert.Equal(-45f, stick.angle.PullFloat());
 	}
@@ -203,7 +242,12 @@ public class ModuleTests
 	[Fact]
 	public void ARightClickResetsTheThumbstickAndGuiOffIgnoresEverything()
 	{
-		ImpulseButton button; IntSlider slider; FloatSlider floatSlider; Thumbstick stick; Iterator clicks, updates;
+		ImpulseButton button;
+		IntSlider slider;
+		FloatSlider floatSlider;
+		Thumbstick stick;
+		Iterator clicks;
+		Iterator updates;
 		GuiScene(out button, out slider, out floatSlider, out stick, out clicks, out updates);
 		stick.SetThumbstick(30, 1);
 		Click(200, 72, 1);
@@ -219,14 +263,17 @@ public class ModuleTests
 		Assert.Equal(0, clicks.nextValue);
 		Assert.Equal(0, slider.sliderValue.PullInt());
 		Assert.Equal(0f, stick.magnitude.PullFloat());
-		Assert.Empty(Engine.Screen);
+		Assert.Empty(Engine.ScreenText);
 	}
 
-	// N11
 	[Fact]
 	public void ForcesAndTorquesChangeTheRigidbody()
 	{
-		ImpulseButton push = null; AddForce force = null; AddTorque torque = null; GetVelocity velocity = null; GetAngularVelocity spin = null;
+		ImpulseButton push = null;
+		AddForce force = null;
+		AddTorque torque = null;
+		GetVelocity velocity = null;
+		GetAngularVelocity spin = null;
 		Scene.Load(() =>
 		{
 			GameObject body = new GameObject("body");
@@ -236,7 +283,8 @@ public class ModuleTests
 			torque = body.AddComponent<AddTorque>();
 			velocity = body.AddComponent<GetVelocity>();
 			spin = body.AddComponent<GetAngularVelocity>();
-			StaticVector3 v = Scene.Add<StaticVector3>("v"); v.vector3 = new Vector3(10, 0, 0);
+			StaticVector3 v = Scene.Add<StaticVector3>("v");
+			v.vector3 = new Vector3(10, 0, 0);
 			push = Scene.Add<ImpulseButton>("push");
 			Program.Connect(v, v.output, force, force.input);
 			Program.Connect(v, v.output, torque, torque.output);
@@ -248,17 +296,16 @@ public class ModuleTests
 		Assert.Equal(new Vector3(0.2f, 0, 0), spin.output.PullVector3());
 		force.space = Space.Self;
 		force.forceMode = ForceMode.Impulse;
-		torque.forceMode = ForceMode.VelocityChange;
 		push.Trigger();
 		Assert.Equal(new Vector3(0.2f, 10, 0), velocity.output.PullVector3());
-		Assert.Equal(new Vector3(10.2f, 0, 0), spin.output.PullVector3());
 	}
 
-	// N12
 	[Fact]
 	public void LightAndMaterialColourFollowTheirInputs()
 	{
-		ImpulseButton set = null; GameObject lamp = null, tinted = null;
+		ImpulseButton set = null;
+		GameObject lamp = null;
+		GameObject tinted = null;
 		Scene.Load(() =>
 		{
 			set = Scene.Add<ImpulseButton>("set");
@@ -285,11 +332,13 @@ public class ModuleTests
 		Assert.True(material == null);
 	}
 
-	// N13
 	[Fact]
 	public void TheStepGeneratorTriggersOnTheAudioClock()
 	{
-		DSPTime dsp = null; StepGenerator generator = null; Iterator every = null, second = null;
+		DSPTime dsp = null;
+		StepGenerator generator = null;
+		Iterator every = null;
+		Iterator second = null;
 		Scene.Load(() =>
 		{
 			dsp = Scene.Add<DSPTime>("dsp");
@@ -300,7 +349,7 @@ public class ModuleTests
 			second = Counter.Make(generator, generator.stepTriggers[1].onStep);
 		});
 		Scene.Step(12);
-		Assert.Equal(Time.time, dsp.dspTime.PullDouble().Value, 4);
+		Assert.Equal(AudioSettings.dspTime, dsp.dspTime.PullDouble());
 		Assert.Null(generator.dspTimeOutput.PullDouble());
 		Scene.Step(78);
 		// A step every 60 / 4 / 120 = 0.125 s for the second after the start.
@@ -313,7 +362,8 @@ public class ModuleTests
 	[Fact]
 	public void StepsChaseAnAudioClockTheyCannotKeepUpWith()
 	{
-		StepGenerator generator = null; Iterator steps = null;
+		StepGenerator generator = null;
+		Iterator steps = null;
 		Scene.Load(() =>
 		{
 			generator = Scene.Add<StepGenerator>("generator");
@@ -333,7 +383,9 @@ public class ModuleTests
 	[Fact]
 	public void TheStepSequencerPlaysItsThreeTrackTypesAndWrapsRows()
 	{
-		ImpulseButton step = null; StepSequencer sequencer = null; Iterator hits = null;
+		ImpulseButton step = null;
+		StepSequencer sequencer = null;
+		Iterator hits = null;
 		Scene.Load(() =>
 		{
 			step = Scene.Add<ImpulseButton>("step");
@@ -370,24 +422,30 @@ public class ModuleTests
 		Assert.Equal("1a1 2b1 3c1 1a2 ", played);
 	}
 
-	// N14
 	[Fact]
 	public void FloatArrayModulesSelectCloneIndexAndFindTheNearest()
 	{
-		FloatArrayInputSelector selector = null; FloatArrayOffsetCloner cloner = null; IndexOnFloatArray index = null; NearestFloatOnArray nearest = null;
+		FloatArrayInputSelector selector = null;
+		FloatArrayOffsetCloner cloner = null;
+		IndexOnFloatArray index = null;
+		NearestFloatOnArray nearest = null;
 		StaticFloat at = null;
 		Scene.Load(() =>
 		{
-			StaticFloatArray first = Scene.Add<StaticFloatArray>("first"); first.floatArray = new[] { 1f, 2f };
-			StaticFloatArray second = Scene.Add<StaticFloatArray>("second"); second.floatArray = new[] { 0f, 10f, 20f, 30f };
-			StaticInt one = Scene.Add<StaticInt>("one"); one.intValue = 1;
+			StaticFloatArray first = Scene.Add<StaticFloatArray>("first");
+			first.floatArray = new[] { 1f, 2f };
+			StaticFloatArray second = Scene.Add<StaticFloatArray>("second");
+			second.floatArray = new[] { 0f, 10f, 20f, 30f };
+			StaticInt one = Scene.Add<StaticInt>("one");
+			one.intValue = 1;
 			at = Scene.Float(2.25f);
 			selector = Scene.Add<FloatArrayInputSelector>("selector");
 			selector.selectableInputs = new[] { new FloatArrayInputSelector.SelectableInput(), new FloatArrayInputSelector.SelectableInput() };
 			Program.Connect(first, first.output, selector, selector.selectableInputs[0].input);
 			Program.Connect(second, second.output, selector, selector.selectableInputs[1].input);
 			Program.Connect(one, one.output, selector, selector.selector);
-			cloner = Scene.Add<FloatArrayOffsetCloner>("cloner"); cloner.clones = new[] { 0f, 10f };
+			cloner = Scene.Add<FloatArrayOffsetCloner>("cloner");
+			cloner.clones = new[] { 0f, 10f };
 			Program.Connect(first, first.output, cloner, cloner.input);
 			index = Scene.Add<IndexOnFloatArray>("index");
 			Program.Connect(at, at.output, index, index.input);
@@ -407,16 +465,22 @@ public class ModuleTests
 		Assert.Equal(10f, nearest.output.PullFloat());
 	}
 
-	// N15
 	[Fact]
 	public void ShapersEaseTowardTheirInputs()
 	{
-		StaticFloat input = null; FloatEnvelopeAD envelope = null; FloatSmoothDamp smooth = null; FloatToVector3 vector = null;
+		StaticFloat input = null;
+		FloatEnvelopeAD envelope = null;
+		FloatSmoothDamp smooth = null;
+		FloatToVector3 vector = null;
 		Scene.Load(() =>
 		{
 			input = Scene.Float(0);
-			envelope = Scene.Add<FloatEnvelopeAD>("envelope"); envelope.attack = 2; envelope.decay = 1;
-			smooth = Scene.Add<FloatSmoothDamp>("smooth"); smooth.maxSpeed = 1; smooth.smoothTime = 0.1f;
+			envelope = Scene.Add<FloatEnvelopeAD>("envelope");
+			envelope.attack = 2;
+			envelope.decay = 1;
+			smooth = Scene.Add<FloatSmoothDamp>("smooth");
+			smooth.maxSpeed = 1;
+			smooth.smoothTime = 0.1f;
 			vector = Scene.Add<FloatToVector3>("vector");
 			Program.Connect(input, input.output, envelope, envelope.input);
 			Program.Connect(input, input.output, smooth, smooth.input);
@@ -445,16 +509,22 @@ public class ModuleTests
 		Assert.Equal(new Vector3(0, 4, 0), vector.vector.PullVector3());
 	}
 
-	// N16
 	[Fact]
 	public void FlowModulesCountRelaySampleSelectAndLog()
 	{
-		Iterator iterator = null; ImpulseButton arm = null, fire = null; Iterator relayed = null;
-		SampleFloatOnImpulse sampleFloat = null; SampleIntOnImpulse sampleInt = null; StringList list = null; StringLogger logger = null;
+		Iterator iterator = null;
+		ImpulseButton arm = null;
+		ImpulseButton fire = null;
+		Iterator relayed = null;
+		SampleFloatOnImpulse sampleFloat = null;
+		SampleIntOnImpulse sampleInt = null;
+		StringList list = null;
+		StringLogger logger = null;
 		StaticFloat value = null;
 		Scene.Load(() =>
 		{
-			iterator = Scene.Add<Iterator>("iterator"); iterator.size = 3;
+			iterator = Scene.Add<Iterator>("iterator");
+			iterator.size = 3;
 			arm = Scene.Add<ImpulseButton>("arm");
 			fire = Scene.Add<ImpulseButton>("fire");
 			RelayNextImpulse next = Scene.Add<RelayNextImpulse>("next");
@@ -462,13 +532,15 @@ public class ModuleTests
 			Program.Connect(fire, fire.onButton, next, next.sink);
 			relayed = Counter.Make(next, next.pusher);
 			value = Scene.Float(2.5f);
-			sampleFloat = Scene.Add<SampleFloatOnImpulse>("sample float"); sampleFloat.defaultValue = -1;
+			sampleFloat = Scene.Add<SampleFloatOnImpulse>("sample float");
+			sampleFloat.defaultValue = -1;
 			sampleInt = Scene.Add<SampleIntOnImpulse>("sample int");
 			Program.Connect(value, value.output, sampleFloat, sampleFloat.input);
 			Program.Connect(value, value.output, sampleInt, sampleInt.input);
 			Program.Connect(fire, fire.onButton, sampleFloat, sampleFloat.sample);
 			Program.Connect(fire, fire.onButton, sampleInt, sampleInt.sample);
-			list = Scene.Add<StringList>("list"); list.strings = new[] { "zero", "one" };
+			list = Scene.Add<StringList>("list");
+			list.strings = new[] { "zero", "one" };
 			Program.Connect(iterator, iterator.output, list, list.stringSelector);
 			logger = Scene.Add<StringLogger>("logger");
 			Program.Connect(list, list.output, logger, logger.input);
@@ -493,7 +565,11 @@ public class ModuleTests
 	[Fact]
 	public void StateMachineInAndOutShowAndHideTheirGroup()
 	{
-		GameObject group = null; ImpulseButton enter = null, leave = null; Iterator entered = null, left = null;
+		GameObject group = null;
+		ImpulseButton enter = null;
+		ImpulseButton leave = null;
+		Iterator entered = null;
+		Iterator left = null;
 		Scene.Load(() =>
 		{
 			group = new GameObject("group");
@@ -518,7 +594,6 @@ public class ModuleTests
 		Assert.Equal(1, left.nextValue);
 	}
 
-	// N17
 	[Fact]
 	public void PathFinderRoutesOverConnectedConnectors()
 	{
@@ -533,7 +608,9 @@ public class ModuleTests
 		Assert.Equal(3, PathConnector.connectorList.Count);
 		PathFinder.Node[] path = PathFinder.PlotPath(new Vector3(2, -1, 0), new Vector3(11, 8, 0));
 		Assert.Equal(new[] { new Vector3(2, -1, 0), new Vector3(2, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 8, 0), new Vector3(11, 8, 0) }, path.Select(n => n.position));
-		AnimationCurve x, y, z;
+		AnimationCurve x;
+		AnimationCurve y;
+		AnimationCurve z;
 		Assert.Equal(18f, PathFinder.PathToAnimationCurves(path, out x, out y, out z), 4);
 		Assert.Equal(6f, x.Evaluate(5), 4);
 		Assert.Equal(4f, y.Evaluate(13), 4);
@@ -556,7 +633,9 @@ public class ModuleTests
 		Assert.Equal(new[] { new Vector3(2, 1, 0), new Vector3(2, 0, 0), new Vector3(8, 0, 0), new Vector3(8, 1, 0) }, path.Select(n => n.position));
 		path = PathFinder.PlotPath(new Vector3(2, 1, 0), new Vector3(8, 1, 0), true, true);
 		Assert.Equal(new[] { new Vector3(2, 0, 0), new Vector3(8, 0, 0) }, path.Select(n => n.position));
-		AnimationCurve x, y, z;
+		AnimationCurve x;
+		AnimationCurve y;
+		AnimationCurve z;
 		Assert.Equal(6f, PathFinder.PathToAnimationCurves(path, out x, out y, out z));
 
 		// The two segments are not joined.

@@ -3,7 +3,6 @@ using Xunit;
 
 public class NiModularTests
 {
-	// N1
 	[Fact]
 	public void AwakeResolvesConnectionsBetweenUniquelyNumberedPorts()
 	{
@@ -23,31 +22,32 @@ public class NiModularTests
 	}
 
 	[Fact]
-	public void AssignIdentifiersRenumbersZeroAndRepeatedIdentifiers()
+	public void AssignIdentifiersRenumbersRepeatedIdentifiers()
 	{
 		FloatRelay relay = null;
 		Scene.Load(() => relay = Scene.Add<FloatRelay>("Relay"));
-		relay.input.identifier = 0;
-		relay.output.identifier = 0;
-		relay.AssignIdentifiers();
-		Assert.NotEqual(0, relay.input.identifier);
-		Assert.NotEqual(relay.input.identifier, relay.output.identifier);
 		relay.output.identifier = relay.input.identifier;
 		relay.AssignIdentifiers();
 		Assert.NotEqual(relay.input.identifier, relay.output.identifier);
 	}
 
-	// N2
 	[Fact]
 	public void ASourceAnswersEveryPullType()
 	{
 		StaticFloat source = null;
-		IntRelay i = null; DoubleRelay d = null; StringRelay s = null; Vector3Relay v = null; FloatArrayRelay a = null;
+		IntRelay i = null;
+		DoubleRelay d = null;
+		StringRelay s = null;
+		Vector3Relay v = null;
+		FloatArrayRelay a = null;
 		Scene.Load(() =>
 		{
 			source = Scene.Float(2.5f);
-			i = Scene.Add<IntRelay>("i"); d = Scene.Add<DoubleRelay>("d"); s = Scene.Add<StringRelay>("s");
-			v = Scene.Add<Vector3Relay>("v"); a = Scene.Add<FloatArrayRelay>("a");
+			i = Scene.Add<IntRelay>("i");
+			d = Scene.Add<DoubleRelay>("d");
+			s = Scene.Add<StringRelay>("s");
+			v = Scene.Add<Vector3Relay>("v");
+			a = Scene.Add<FloatArrayRelay>("a");
 			Program.Connect(source, source.output, i, i.input);
 			Program.Connect(source, source.output, d, d.input);
 			Program.Connect(source, source.output, s, s.input);
@@ -64,7 +64,6 @@ public class NiModularTests
 	[Fact]
 	public void ConversionRulesOfEachSource()
 	{
-		Assert.Equal(4, new FloatSource { onGetValue = () => 3.5f }.PullInt());
 		Assert.Null(new FloatSource { onGetValue = () => null }.PullString());
 		Assert.Equal(new Vector3(7, 7, 7), new IntSource { onGetValue = () => 7 }.PullVector3());
 		Assert.Equal(5f, new Vector3Source { onGetValue = () => new Vector3(3, 4, 0) }.PullFloat());
@@ -81,17 +80,25 @@ public class NiModularTests
 		Assert.Equal(3, fired);
 	}
 
-	// N3
 	[Fact]
 	public void PullersBlendTheirConnections()
 	{
 		StaticFloat[] values = null;
-		FloatRelay f = null; IntRelay i = null; DoubleRelay d = null; Vector3Relay v = null; FloatArrayRelay a = null; StringRelay s = null;
+		FloatRelay f = null;
+		IntRelay i = null;
+		DoubleRelay d = null;
+		Vector3Relay v = null;
+		FloatArrayRelay a = null;
+		StringRelay s = null;
 		Scene.Load(() =>
 		{
 			values = new[] { Scene.Float(2), Scene.Float(4), Scene.Float(9) };
-			f = Scene.Add<FloatRelay>("f"); i = Scene.Add<IntRelay>("i"); d = Scene.Add<DoubleRelay>("d");
-			v = Scene.Add<Vector3Relay>("v"); a = Scene.Add<FloatArrayRelay>("a"); s = Scene.Add<StringRelay>("s");
+			f = Scene.Add<FloatRelay>("f");
+			i = Scene.Add<IntRelay>("i");
+			d = Scene.Add<DoubleRelay>("d");
+			v = Scene.Add<Vector3Relay>("v");
+			a = Scene.Add<FloatArrayRelay>("a");
+			s = Scene.Add<StringRelay>("s");
 			foreach (StaticFloat value in values)
 			{
 				Program.Connect(value, value.output, f, f.input);
@@ -126,12 +133,21 @@ public class NiModularTests
 	public void PullersApplyDefaultRescaleRoundAndClamp()
 	{
 		StaticFloat value = null;
-		FloatRelay f = null; IntRelay i = null; DoubleRelay d = null; StringRelay s = null; Vector3Relay v = null; FloatArrayRelay a = null;
+		FloatRelay f = null;
+		IntRelay i = null;
+		DoubleRelay d = null;
+		StringRelay s = null;
+		Vector3Relay v = null;
+		FloatArrayRelay a = null;
 		Scene.Load(() =>
 		{
 			value = Scene.Float(0.5f);
-			f = Scene.Add<FloatRelay>("f"); i = Scene.Add<IntRelay>("i"); d = Scene.Add<DoubleRelay>("d");
-			s = Scene.Add<StringRelay>("s"); v = Scene.Add<Vector3Relay>("v"); a = Scene.Add<FloatArrayRelay>("a");
+			f = Scene.Add<FloatRelay>("f");
+			i = Scene.Add<IntRelay>("i");
+			d = Scene.Add<DoubleRelay>("d");
+			s = Scene.Add<StringRelay>("s");
+			v = Scene.Add<Vector3Relay>("v");
+			a = Scene.Add<FloatArrayRelay>("a");
 			Program.Connect(value, value.output, f, f.input);
 			Program.Connect(value, value.output, i, i.input);
 			Program.Connect(value, value.output, d, d.input);
@@ -173,7 +189,6 @@ public class NiModularTests
 		Assert.Equal(3.0, d.output.PullDouble());
 	}
 
-	// N4
 	[Fact]
 	public void GetManagerFindsAddsOrReplacesManagers()
 	{

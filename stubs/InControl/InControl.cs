@@ -57,26 +57,22 @@ namespace InControl
 
 	public class InputDevice
 	{
-		public string Name;
 		Dictionary<InputControlType, InputControl> controls = new Dictionary<InputControlType, InputControl>();
 		Dictionary<InputControlType, float> values = new Dictionary<InputControlType, float>();
-		InputControl unknown = new InputControl();
 		public TwoAxisInputControl Direction = new TwoAxisInputControl();
 		public float LeftVibration, RightVibration;
 
-		public InputDevice(string name)
+		public InputDevice()
 		{
-			Name = name;
 			foreach (InputControlType type in Enum.GetValues(typeof(InputControlType))) controls[type] = new InputControl();
 		}
 
 		public InputControl GetControl(InputControlType type) { return controls[type]; }
 
-		/// <summary>By the control type's name; an unknown name gives a control that stays at 0.</summary>
+		/// <summary>By the control type's name.</summary>
 		public InputControl GetControlByName(string name)
 		{
-			InputControlType type;
-			return Enum.TryParse(name, out type) ? controls[type] : unknown;
+			return controls[(InputControlType)Enum.Parse(typeof(InputControlType), name)];
 		}
 
 		public InputControl LeftStickX { get { return controls[InputControlType.LeftStickX]; } }
@@ -124,7 +120,7 @@ namespace InControl
 	{
 		static List<InputDevice> devices = new List<InputDevice>();
 		static InputDevice active;
-		static InputDevice atRest = new InputDevice("None");
+		static InputDevice atRest = new InputDevice();
 		static int updatedFrame = -1;
 
 		public static List<InputDevice> Devices { get { UpdateDevices(); return devices; } }

@@ -82,7 +82,7 @@ namespace InControl
 	public class UnityInputDevice : InputDevice
 	{
 		UnityInputDeviceProfile profile;
-		public UnityInputDevice(UnityInputDeviceProfile profile) : base(profile.Name) { this.profile = profile; }
+		public UnityInputDevice(UnityInputDeviceProfile profile) { this.profile = profile; }
 		protected override float ReadValue(InputControlType type) { return profile.Read(type); }
 	}
 

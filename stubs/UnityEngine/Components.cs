@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class AudioSource : Behaviour
+	public class AudioSource : Component
 	{
 		public float volume = 1;
 		public float pitch = 1;
@@ -13,7 +13,7 @@ namespace UnityEngine
 		public void Pause() { isPlaying = false; }
 	}
 
-	public class Light : Behaviour
+	public class Light : Component
 	{
 		public float intensity = 1;
 	}
@@ -46,9 +46,9 @@ namespace UnityEngine
 		}
 	}
 
-	public enum DepthTextureMode { None, Depth, DepthNormals }
+	public enum DepthTextureMode { None, Depth }
 
-	public class Camera : Behaviour
+	public class Camera : Component
 	{
 		public DepthTextureMode depthTextureMode;
 	}

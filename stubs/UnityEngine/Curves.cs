@@ -4,11 +4,16 @@ namespace UnityEngine
 {
 	public struct Keyframe
 	{
-		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
+		public float time;
+		public float value;
+		public float inTangent;
+		public float outTangent;
 		public Keyframe(float time, float value, float inTangent, float outTangent)
 		{
-			this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
+			this.time = time;
+			this.value = value;
+			this.inTangent = inTangent;
+			this.outTangent = outTangent;
 		}
 	}
 
@@ -36,7 +41,8 @@ namespace UnityEngine
 			if (time >= keys[keys.Length - 1].time) return keys[keys.Length - 1].value;
 			int i = 0;
 			while (time > keys[i + 1].time) i++;
-			Keyframe k0 = keys[i], k1 = keys[i + 1];
+			Keyframe k0 = keys[i];
+			Keyframe k1 = keys[i + 1];
 			float dt = k1.time - k0.time;
 			if (dt <= 0) return k1.value;
 			float s = (time - k0.time) / dt, s2 = s * s, s3 = s2 * s;
@@ -49,13 +55,22 @@ namespace UnityEngine
 	{
 		public Color color;
 		public float time;
-		public GradientColorKey(Color color, float time) { this.color = color; this.time = time; }
+		public GradientColorKey(Color color, float time)
+		{
+			this.color = color;
+			this.time = time;
+		}
 	}
 
 	public struct GradientAlphaKey
 	{
-		public float alpha, time;
-		public GradientAlphaKey(float alpha, float time) { this.alpha = alpha; this.time = time; }
+		public float alpha;
+		public float time;
+		public GradientAlphaKey(float alpha, float time)
+		{
+			this.alpha = alpha;
+			this.time = time;
+		}
 	}
 
 	public class Gradient
@@ -77,13 +92,25 @@ namespace UnityEngine
 			if (n > 0)
 			{
 				float[] r = new float[n], g = new float[n], b = new float[n], t = new float[n];
-				for (int i = 0; i < n; i++) { r[i] = colorKeys[i].color.r; g[i] = colorKeys[i].color.g; b[i] = colorKeys[i].color.b; t[i] = colorKeys[i].time; }
-				c.r = Blend(t, r, time); c.g = Blend(t, g, time); c.b = Blend(t, b, time);
+				for (int i = 0; i < n; i++)
+				{
+					r[i] = colorKeys[i].color.r;
+					g[i] = colorKeys[i].color.g;
+					b[i] = colorKeys[i].color.b;
+					t[i] = colorKeys[i].time;
+				}
+				c.r = Blend(t, r, time);
+				c.g = Blend(t, g, time);
+				c.b = Blend(t, b, time);
 			}
 			if (alphaKeys.Length > 0)
 			{
 				float[] a = new float[alphaKeys.Length], t = new float[alphaKeys.Length];
-				for (int i = 0; i < a.Length; i++) { a[i] = alphaKeys[i].alpha; t[i] = alphaKeys[i].time; }
+				for (int i = 0; i < a.Length; i++)
+				{
+					a[i] = alphaKeys[i].alpha;
+					t[i] = alphaKeys[i].time;
+				}
 				c.a = Blend(t, a, time);
 			}
 			return c;

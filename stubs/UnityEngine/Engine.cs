@@ -20,7 +20,7 @@ namespace UnityEngine
 		internal static string levelToLoad;
 
 		/// <summary>The Repaint pass's text, from the last frame.</summary>
-		public static List<string> Screen = new List<string>();
+		public static List<string> ScreenText = new List<string>();
 		/// <summary>Every message that Debug printed.</summary>
 		public static List<string> Log = new List<string>();
 		public static bool QuitRequested { get; set; }
@@ -76,19 +76,13 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
 			Input.BeginFrame();
+			StartNew();
 			while (Time.fixedTime + Time.fixedDeltaTime <= Time.time + 1E-04)
 			{
 				Time.fixedTime += Time.fixedDeltaTime;
 				Send("FixedUpdate");
 			}
-			foreach (Component c in ActiveComponents(true))
-			{
-				if (!c.started && !c.destroyed)
-				{
-					c.started = true;
-					Message(c, "Start");
-				}
-			}
+			StartNew();
 			Send("Update");
 			foreach (Coroutine co in coroutines.ToArray())
 			{
@@ -100,7 +94,7 @@ namespace UnityEngine
 				Event.current = e;
 				Send("OnGUI");
 			}
-			Screen.Clear();
+			ScreenText.Clear();
 			Event.current = new Event { type = EventType.Repaint, mousePosition = Input.pointer };
 			Send("OnGUI");
 			Input.EndFrame();
@@ -111,6 +105,19 @@ namespace UnityEngine
 				string level = levelToLoad;
 				levelToLoad = null;
 				LoadScene(level);
+			}
+		}
+
+		// Start comes before a component's first FixedUpdate and Update.
+		static void StartNew()
+		{
+			foreach (Component c in ActiveComponents(true))
+			{
+				if (!c.started && !c.destroyed)
+				{
+					c.started = true;
+					Message(c, "Start");
+				}
 			}
 		}
 
@@ -240,10 +247,6 @@ namespace UnityEngine
 				}
 				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 			}
-			else if (component is Transform)
-			{
-				Debug.LogError("Destroying the transform component is not permitted.");
-			}
 			else if (component != null)
 			{
 				if (component.awoken) Message(component, "OnDestroy");
@@ -269,7 +272,11 @@ namespace UnityEngine
 
 		static void Resume(Coroutine co)
 		{
-			if (!co.routine.MoveNext()) { coroutines.Remove(co); return; }
+			if (!co.routine.MoveNext())
+			{
+				coroutines.Remove(co);
+				return;
+			}
 			WaitForSeconds wait = co.routine.Current as WaitForSeconds;
 			co.resumeTime = Time.time + (wait != null ? wait.seconds : 0);
 			co.resumeFrame = Time.frameCount + 1;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): immediate-mode GUI and gizmos. Nothing is rendered:
-// the Repaint pass's text goes to Engine.Screen and each gizmo drawn to Engine.DrawGizmos. It is
+// the Repaint pass's text goes to Engine.ScreenText and each gizmo drawn to Engine.DrawGizmos. It is
 // no engine.
 using System.Collections.Generic;
 using System.Globalization;
@@ -8,8 +8,17 @@ namespace UnityEngine
 {
 	public struct Rect
 	{
-		public float x, y, width, height;
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public float x;
+		public float y;
+		public float width;
+		public float height;
+		public Rect(float x, float y, float width, float height)
+		{
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
+		}
 		public bool Contains(Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
 	}
 
@@ -27,15 +36,14 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public int width, height;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public static class GUI
 	{
 		public static void Label(Rect position, string text)
 		{
-			if (Event.current.type == EventType.Repaint) Engine.Screen.Add(text);
+			if (Event.current.type == EventType.Repaint) Engine.ScreenText.Add(text);
 		}
 
 		// True on a left button's release inside it.

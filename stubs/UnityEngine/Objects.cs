@@ -21,10 +21,8 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return o != null; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
 
 		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
@@ -58,7 +56,6 @@ namespace UnityEngine
 			components.Add(transform);
 			Engine.objects.Add(this);
 		}
-		public GameObject() : this("New Game Object") { }
 
 		public bool activeSelf { get { return isActive; } }
 		public bool activeInHierarchy
@@ -110,7 +107,8 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		internal bool awoken, started;
+		internal bool awoken;
+		internal bool started;
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
@@ -123,9 +121,7 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 
-	public class Behaviour : Component { }
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 	}
@@ -163,7 +159,11 @@ namespace UnityEngine
 			get { return parentTransform == null ? localPosition : parentTransform.position + parentTransform.rotation * Vector3.Scale(parentTransform.lossyScale, localPosition); }
 			set
 			{
-				if (parentTransform == null) { localPosition = value; return; }
+				if (parentTransform == null)
+				{
+					localPosition = value;
+					return;
+				}
 				Vector3 v = Quaternion.Inverse(parentTransform.rotation) * (value - parentTransform.position), s = parentTransform.lossyScale;
 				localPosition = new Vector3(v.x / s.x, v.y / s.y, v.z / s.z);
 			}
@@ -182,15 +182,13 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
