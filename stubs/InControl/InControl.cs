@@ -42,7 +42,10 @@ namespace InControl
 
 		public float X { get; private set; }
 		public float Y { get; private set; }
-		public InputControl Up = new InputControl(), Down = new InputControl(), Left = new InputControl(), Right = new InputControl();
+		public InputControl Up = new InputControl();
+		public InputControl Down = new InputControl();
+		public InputControl Left = new InputControl();
+		public InputControl Right = new InputControl();
 
 		internal void UpdateWithAxes(float x, float y)
 		{
@@ -60,7 +63,8 @@ namespace InControl
 		Dictionary<InputControlType, InputControl> controls = new Dictionary<InputControlType, InputControl>();
 		Dictionary<InputControlType, float> values = new Dictionary<InputControlType, float>();
 		public TwoAxisInputControl Direction = new TwoAxisInputControl();
-		public float LeftVibration, RightVibration;
+		public float LeftVibration;
+		public float RightVibration;
 
 		public InputDevice()
 		{

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): AnimationCurve and Gradient, evaluated as Unity
 // documents them. It is no engine.
+using System;
+
 namespace UnityEngine
 {
 	public struct Keyframe
@@ -24,7 +26,7 @@ namespace UnityEngine
 		public AnimationCurve(params Keyframe[] keys)
 		{
 			this.keys = (Keyframe[])keys.Clone();
-			System.Array.Sort(this.keys, (p, q) => p.time.CompareTo(q.time));
+			Array.Sort(this.keys, (p, q) => p.time.CompareTo(q.time));
 		}
 
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
@@ -45,7 +47,9 @@ namespace UnityEngine
 			Keyframe k1 = keys[i + 1];
 			float dt = k1.time - k0.time;
 			if (dt <= 0) return k1.value;
-			float s = (time - k0.time) / dt, s2 = s * s, s3 = s2 * s;
+			float s = (time - k0.time) / dt;
+			float s2 = s * s;
+			float s3 = s2 * s;
 			return (2 * s3 - 3 * s2 + 1) * k0.value + (s3 - 2 * s2 + s) * dt * k0.outTangent
 				+ (-2 * s3 + 3 * s2) * k1.value + (s3 - s2) * dt * k1.inTangent;
 		}
@@ -88,42 +92,26 @@ namespace UnityEngine
 		public Color Evaluate(float time)
 		{
 			Color c = Color.white;
-			int n = colorKeys.Length;
-			if (n > 0)
+			if (colorKeys.Length > 0)
 			{
-				float[] r = new float[n], g = new float[n], b = new float[n], t = new float[n];
-				for (int i = 0; i < n; i++)
-				{
-					r[i] = colorKeys[i].color.r;
-					g[i] = colorKeys[i].color.g;
-					b[i] = colorKeys[i].color.b;
-					t[i] = colorKeys[i].time;
-				}
-				c.r = Blend(t, r, time);
-				c.g = Blend(t, g, time);
-				c.b = Blend(t, b, time);
+				c.r = Blend(colorKeys, k => k.time, k => k.color.r, time);
+				c.g = Blend(colorKeys, k => k.time, k => k.color.g, time);
+				c.b = Blend(colorKeys, k => k.time, k => k.color.b, time);
 			}
-			if (alphaKeys.Length > 0)
-			{
-				float[] a = new float[alphaKeys.Length], t = new float[alphaKeys.Length];
-				for (int i = 0; i < a.Length; i++)
-				{
-					a[i] = alphaKeys[i].alpha;
-					t[i] = alphaKeys[i].time;
-				}
-				c.a = Blend(t, a, time);
-			}
+			if (alphaKeys.Length > 0) c.a = Blend(alphaKeys, k => k.time, k => k.alpha, time);
 			return c;
 		}
 
-		static float Blend(float[] times, float[] values, float time)
+		static float Blend<T>(T[] keys, Func<T, float> timeOf, Func<T, float> valueOf, float time)
 		{
-			if (time <= times[0]) return values[0];
-			for (int i = 1; i < times.Length; i++)
+			if (time <= timeOf(keys[0])) return valueOf(keys[0]);
+			for (int i = 1; i < keys.Length; i++)
 			{
-				if (time <= times[i]) return Mathf.Lerp(values[i - 1], values[i], (time - times[i - 1]) / (times[i] - times[i - 1]));
+				float t0 = timeOf(keys[i - 1]);
+				float t1 = timeOf(keys[i]);
+				if (time <= t1) return Mathf.Lerp(valueOf(keys[i - 1]), valueOf(keys[i]), (time - t0) / (t1 - t0));
 			}
-			return values[values.Length - 1];
+			return valueOf(keys[keys.Length - 1]);
 		}
 	}
 }

@@ -78,7 +78,7 @@ namespace UnityEngine
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
-		internal static string F(float f) { return f.ToString("F1", CultureInfo.InvariantCulture); }
+		static string F(float f) { return f.ToString("F1", CultureInfo.InvariantCulture); }
 		public override string ToString() { return "(" + F(x) + ", " + F(y) + ", " + F(z) + ")"; }
 	}
 
@@ -100,7 +100,8 @@ namespace UnityEngine
 		internal static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
 			axis = axis.normalized;
-			float half = angle * Mathf.Deg2Rad / 2, s = (float)Math.Sin(half);
+			float half = angle * Mathf.Deg2Rad / 2;
+			float s = (float)Math.Sin(half);
 			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
 		}
 
@@ -149,8 +150,12 @@ namespace UnityEngine
 		{
 			get
 			{
-				Vector3 f = this * Vector3.forward, u = this * Vector3.up, r = this * Vector3.right;
-				float ex = (float)Math.Asin(Mathf.Clamp(-f.y, -1, 1)) * Mathf.Rad2Deg, ey, ez;
+				Vector3 f = this * Vector3.forward;
+				Vector3 u = this * Vector3.up;
+				Vector3 r = this * Vector3.right;
+				float ex = (float)Math.Asin(Mathf.Clamp(-f.y, -1, 1)) * Mathf.Rad2Deg;
+				float ey;
+				float ez;
 				if (Math.Abs(f.y) < 0.9999f)
 				{
 					ey = Mathf.Atan2(f.x, f.z) * Mathf.Rad2Deg;
@@ -192,7 +197,9 @@ namespace UnityEngine
 
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
-			Vector3 r = q * Vector3.right * s.x, u = q * Vector3.up * s.y, f = q * Vector3.forward * s.z;
+			Vector3 r = q * Vector3.right * s.x;
+			Vector3 u = q * Vector3.up * s.y;
+			Vector3 f = q * Vector3.forward * s.z;
 			return new Matrix4x4 { m = new float[] { r.x, u.x, f.x, pos.x, r.y, u.y, f.y, pos.y, r.z, u.z, f.z, pos.z, 0, 0, 0, 1 } };
 		}
 

@@ -16,7 +16,8 @@ namespace UnityEngine
 		// A destroyed object compares equal to null, as in Unity.
 		public static bool operator ==(Object a, Object b)
 		{
-			bool aNull = (object)a == null || a.destroyed, bNull = (object)b == null || b.destroyed;
+			bool aNull = (object)a == null || a.destroyed;
+			bool bNull = (object)b == null || b.destroyed;
 			if (aNull || bNull) return aNull && bNull;
 			return ReferenceEquals(a, b);
 		}
@@ -164,7 +165,8 @@ namespace UnityEngine
 					localPosition = value;
 					return;
 				}
-				Vector3 v = Quaternion.Inverse(parentTransform.rotation) * (value - parentTransform.position), s = parentTransform.lossyScale;
+				Vector3 v = Quaternion.Inverse(parentTransform.rotation) * (value - parentTransform.position);
+				Vector3 s = parentTransform.lossyScale;
 				localPosition = new Vector3(v.x / s.x, v.y / s.y, v.z / s.z);
 			}
 		}
