@@ -16,10 +16,16 @@ public class GameTests
 		return Object.FindObjectOfType<InputCore>();
 	}
 
+	// Sets gamepad 0's control by its InControl name.
+	static void Hold(string control, float value)
+	{
+		Program.Pad(0).SetValue((InputControlType)System.Enum.Parse(typeof(InputControlType), control), value);
+	}
+
 	static void Stick(string x, string y, float angle)
 	{
-		Program.Pad(0).SetValue((InputControlType)System.Enum.Parse(typeof(InputControlType), x), Mathf.Cos(angle * Mathf.Deg2Rad));
-		Program.Pad(0).SetValue((InputControlType)System.Enum.Parse(typeof(InputControlType), y), Mathf.Sin(angle * Mathf.Deg2Rad));
+		Hold(x, Mathf.Cos(angle * Mathf.Deg2Rad));
+		Hold(y, Mathf.Sin(angle * Mathf.Deg2Rad));
 	}
 
 	// Holds every control as the round's targets ask.
@@ -28,12 +34,13 @@ public class GameTests
 		InputDevice pad = Program.Pad(0);
 		foreach (InputCore.SimpleButton b in new[] { core.a, core.b, core.x, core.y, core.leftBumper, core.rightBumper, core.leftTrigger, core.rightTrigger })
 		{
-			pad.SetValue((InputControlType)System.Enum.Parse(typeof(InputControlType), b.button), b.targetState == correct ? 1 : 0);
+			Hold(b.button, b.targetState == correct ? 1 : 0);
 		}
 		Stick("LeftStickX", "LeftStickY", core.leftThumb.targetAngle + (correct ? 0 : 180));
 		Stick("RightStickX", "RightStickY", core.rightThumb.targetAngle + (correct ? 0 : 180));
 		float d = core.dPad.targetAngle + (correct ? 0 : 180);
-		int dx = Mathf.RoundToInt(Mathf.Cos(d * Mathf.Deg2Rad)), dy = Mathf.RoundToInt(Mathf.Sin(d * Mathf.Deg2Rad));
+		int dx = Mathf.RoundToInt(Mathf.Cos(d * Mathf.Deg2Rad));
+		int dy = Mathf.RoundToInt(Mathf.Sin(d * Mathf.Deg2Rad));
 		pad.SetValue(InputControlType.DPadRight, dx > 0 ? 1 : 0);
 		pad.SetValue(InputControlType.DPadLeft, dx < 0 ? 1 : 0);
 		pad.SetValue(InputControlType.DPadUp, dy > 0 ? 1 : 0);

@@ -164,105 +164,93 @@ public class ModuleTests
 		Scene.Step(1);
 	}
 
-	static void GuiScene(out ImpulseButton button, out IntSlider slider, out FloatSlider floatSlider, out Thumbstick stick, out Iterator clicks, out Iterator updates)
+	// A button, an int slider, a float slider and a thumbstick on screen, with counters of the
+	// button's clicks and the int slider's updates.
+	class GuiScene
 	{
-		ImpulseButton b = null;
-		IntSlider s = null;
-		FloatSlider f = null;
-		Thumbstick t = null;
-		Iterator c = null;
-		Iterator u = null;
-		Scene.Load(() =>
+		public ImpulseButton button;
+		public IntSlider slider;
+		public FloatSlider floatSlider;
+		public Thumbstick stick;
+		public Iterator clicks;
+		public Iterator updates;
+
+		public GuiScene()
 		{
-			Scenes.Octopus();
-			b = Scene.Add<ImpulseButton>("button");
-			c = Counter.Make(b, b.onButton);
-			s = Scene.Add<IntSlider>("slider");
-			s.xPosition = 1;
-			s.maxValue = 10;
-			u = Counter.Make(s, s.onSliderUpdate);
-			f = Scene.Add<FloatSlider>("float slider");
-			f.xPosition = 1;
-			f.yPosition = 1;
-			t = Scene.Add<Thumbstick>("stick");
-			t.xPosition = 2;
-		});
-		button = b;
-		slider = s;
-		floatSlider = f;
-		stick = t;
-		clicks = c;
-		updates = u;
+			Scene.Load(() =>
+			{
+				Scenes.Octopus();
+				button = Scene.Add<ImpulseButton>("button");
+				clicks = Counter.Make(button, button.onButton);
+				slider = Scene.Add<IntSlider>("slider");
+				slider.xPosition = 1;
+				slider.maxValue = 10;
+				updates = Counter.Make(slider, slider.onSliderUpdate);
+				floatSlider = Scene.Add<FloatSlider>("float slider");
+				floatSlider.xPosition = 1;
+				floatSlider.yPosition = 1;
+				stick = Scene.Add<Thumbstick>("stick");
+				stick.xPosition = 2;
+			});
+		}
 	}
 
 	[Fact]
 	public void GuiControlsTakeClicksDragsAndCalls()
 	{
-		ImpulseButton button;
-		IntSlider slider;
-		FloatSlider floatSlider;
-		Thumbstick stick;
-		Iterator clicks;
-		Iterator updates;
-		GuiScene(out button, out slider, out floatSlider, out stick, out clicks, out updates);
+		GuiScene gui = new GuiScene();
 		Click(50, 30);
-		button.Trigger();
-		Assert.Equal(2, clicks.nextValue);
+		gui.button.Trigger();
+		Assert.Equal(2, gui.clicks.nextValue);
 
 		Click(295, 50);
-		Assert.Equal(5, slider.sliderValue.PullInt());
-		Assert.Equal(1, updates.nextValue);
-		slider.SetSliderValue(8);
-		Assert.Equal(8, slider.sliderValue.PullInt());
-		Assert.Equal(2, updates.nextValue);
+		Assert.Equal(5, gui.slider.sliderValue.PullInt());
+		Assert.Equal(1, gui.updates.nextValue);
+		gui.slider.SetSliderValue(8);
+		Assert.Equal(8, gui.slider.sliderValue.PullInt());
+		Assert.Equal(2, gui.updates.nextValue);
 
 		Engine.SetPointer(220, 100);
 		Engine.SetKey("mouse 0", true);
 		Engine.SetPointer(257.5f, 100);
 		Scene.Step(1);
 		Engine.SetKey("mouse 0", false);
-		Assert.Equal(0.25f, floatSlider.sliderValue.PullFloat().Value, 3);
+		Assert.Equal(0.25f, gui.floatSlider.sliderValue.PullFloat().Value, 3);
 
 		Engine.SetPointer(468, 72);
 		Engine.SetKey("mouse 0", true);
 		Scene.Step(1);
-		Assert.Equal(0f, stick.angle.PullFloat());
-		Assert.Equal(0.5f, stick.magnitude.PullFloat());
+		Assert.Equal(0f, gui.stick.angle.PullFloat());
+		Assert.Equal(0.5f, gui.stick.magnitude.PullFloat());
 		Engine.SetPointer(452, 0);
 		Scene.Step(1);
 		Engine.SetKey("mouse 0", false);
 		Scene.Step(1);
-		Assert.Equal(90f, stick.angle.PullFloat());
-		Assert.Equal(1f, stick.magnitude.PullFloat());
+		Assert.Equal(90f, gui.stick.angle.PullFloat());
+		Assert.Equal(1f, gui.stick.magnitude.PullFloat());
 		Assert.Contains("Thumbstick: 90, 1.00", Engine.ScreenText);
-		stick.SetThumbstick(-45, 0.3f);
-		Assert.Equal(-45f, stick.angle.PullFloat());
+		gui.stick.SetThumbstick(-45, 0.3f);
+		Assert.Equal(-45f, gui.stick.angle.PullFloat());
 	}
 
 	[Fact]
 	public void ARightClickResetsTheThumbstickAndGuiOffIgnoresEverything()
 	{
-		ImpulseButton button;
-		IntSlider slider;
-		FloatSlider floatSlider;
-		Thumbstick stick;
-		Iterator clicks;
-		Iterator updates;
-		GuiScene(out button, out slider, out floatSlider, out stick, out clicks, out updates);
-		stick.SetThumbstick(30, 1);
+		GuiScene gui = new GuiScene();
+		gui.stick.SetThumbstick(30, 1);
 		Click(200, 72, 1);
-		Assert.Equal(30f, stick.angle.PullFloat());
+		Assert.Equal(30f, gui.stick.angle.PullFloat());
 		Click(460, 80, 1);
-		Assert.Equal(0f, stick.angle.PullFloat());
-		Assert.Equal(0f, stick.magnitude.PullFloat());
+		Assert.Equal(0f, gui.stick.angle.PullFloat());
+		Assert.Equal(0f, gui.stick.magnitude.PullFloat());
 
 		NiOctopus.GetManager<GUIManager>().showGUI = false;
 		Click(50, 30);
 		Click(295, 50);
 		Click(468, 72);
-		Assert.Equal(0, clicks.nextValue);
-		Assert.Equal(0, slider.sliderValue.PullInt());
-		Assert.Equal(0f, stick.magnitude.PullFloat());
+		Assert.Equal(0, gui.clicks.nextValue);
+		Assert.Equal(0, gui.slider.sliderValue.PullInt());
+		Assert.Equal(0f, gui.stick.magnitude.PullFloat());
 		Assert.Empty(Engine.ScreenText);
 	}
 

@@ -3,6 +3,27 @@ using Xunit;
 
 public class NiModularTests
 {
+	// One relay of each pull type, made while a scene is built.
+	class Relays
+	{
+		public FloatRelay f = Scene.Add<FloatRelay>("f");
+		public IntRelay i = Scene.Add<IntRelay>("i");
+		public DoubleRelay d = Scene.Add<DoubleRelay>("d");
+		public StringRelay s = Scene.Add<StringRelay>("s");
+		public Vector3Relay v = Scene.Add<Vector3Relay>("v");
+		public FloatArrayRelay a = Scene.Add<FloatArrayRelay>("a");
+
+		public void ConnectAll(StaticFloat source)
+		{
+			Program.Connect(source, source.output, f, f.input);
+			Program.Connect(source, source.output, i, i.input);
+			Program.Connect(source, source.output, d, d.input);
+			Program.Connect(source, source.output, s, s.input);
+			Program.Connect(source, source.output, v, v.input);
+			Program.Connect(source, source.output, a, a.input);
+		}
+	}
+
 	[Fact]
 	public void AwakeResolvesConnectionsBetweenUniquelyNumberedPorts()
 	{
@@ -34,31 +55,17 @@ public class NiModularTests
 	[Fact]
 	public void ASourceAnswersEveryPullType()
 	{
-		StaticFloat source = null;
-		IntRelay i = null;
-		DoubleRelay d = null;
-		StringRelay s = null;
-		Vector3Relay v = null;
-		FloatArrayRelay a = null;
+		Relays r = null;
 		Scene.Load(() =>
 		{
-			source = Scene.Float(2.5f);
-			i = Scene.Add<IntRelay>("i");
-			d = Scene.Add<DoubleRelay>("d");
-			s = Scene.Add<StringRelay>("s");
-			v = Scene.Add<Vector3Relay>("v");
-			a = Scene.Add<FloatArrayRelay>("a");
-			Program.Connect(source, source.output, i, i.input);
-			Program.Connect(source, source.output, d, d.input);
-			Program.Connect(source, source.output, s, s.input);
-			Program.Connect(source, source.output, v, v.input);
-			Program.Connect(source, source.output, a, a.input);
+			r = new Relays();
+			r.ConnectAll(Scene.Float(2.5f));
 		});
-		Assert.Equal(2, i.output.PullInt());
-		Assert.Equal(2.5, d.output.PullDouble());
-		Assert.Equal("2.5", s.output.PullString());
-		Assert.Equal(new Vector3(2.5f, 2.5f, 2.5f), v.output.PullVector3());
-		Assert.Equal(new[] { 2.5f }, a.output.PullFloatArray());
+		Assert.Equal(2, r.i.output.PullInt());
+		Assert.Equal(2.5, r.d.output.PullDouble());
+		Assert.Equal("2.5", r.s.output.PullString());
+		Assert.Equal(new Vector3(2.5f, 2.5f, 2.5f), r.v.output.PullVector3());
+		Assert.Equal(new[] { 2.5f }, r.a.output.PullFloatArray());
 	}
 
 	[Fact]
@@ -83,110 +90,81 @@ public class NiModularTests
 	[Fact]
 	public void PullersBlendTheirConnections()
 	{
-		StaticFloat[] values = null;
-		FloatRelay f = null;
-		IntRelay i = null;
-		DoubleRelay d = null;
-		Vector3Relay v = null;
-		FloatArrayRelay a = null;
-		StringRelay s = null;
+		Relays r = null;
 		Scene.Load(() =>
 		{
-			values = new[] { Scene.Float(2), Scene.Float(4), Scene.Float(9) };
-			f = Scene.Add<FloatRelay>("f");
-			i = Scene.Add<IntRelay>("i");
-			d = Scene.Add<DoubleRelay>("d");
-			v = Scene.Add<Vector3Relay>("v");
-			a = Scene.Add<FloatArrayRelay>("a");
-			s = Scene.Add<StringRelay>("s");
-			foreach (StaticFloat value in values)
-			{
-				Program.Connect(value, value.output, f, f.input);
-				Program.Connect(value, value.output, i, i.input);
-				Program.Connect(value, value.output, d, d.input);
-				Program.Connect(value, value.output, v, v.input);
-				Program.Connect(value, value.output, a, a.input);
-				Program.Connect(value, value.output, s, s.input);
-			}
+			r = new Relays();
+			r.ConnectAll(Scene.Float(2));
+			r.ConnectAll(Scene.Float(4));
+			r.ConnectAll(Scene.Float(9));
 		});
-		Assert.Equal(15f, f.output.PullFloat());
-		f.input.blending = FloatPuller.Blending.Multiply;
-		Assert.Equal(72f, f.output.PullFloat());
-		f.input.blending = FloatPuller.Blending.Lowest;
-		Assert.Equal(2f, f.output.PullFloat());
-		f.input.blending = FloatPuller.Blending.Highest;
-		Assert.Equal(9f, f.output.PullFloat());
-		f.input.blending = FloatPuller.Blending.Average;
-		Assert.Equal(5f, f.output.PullFloat().Value, 4);
-		i.input.blending = IntPuller.Blending.Average;
-		Assert.Equal(5, i.output.PullInt());
-		d.input.blending = DoublePuller.Blending.Multiply;
-		Assert.Equal(72.0, d.output.PullDouble());
-		v.input.amplify = 2;
-		Assert.Equal(new Vector3(30, 30, 30), v.output.PullVector3());
-		a.input.blending = FloatArrayPuller.Blending.Highest;
-		Assert.Equal(new[] { 9f }, a.output.PullFloatArray());
-		Assert.Equal("249", s.output.PullString());
+		Assert.Equal(15f, r.f.output.PullFloat());
+		r.f.input.blending = FloatPuller.Blending.Multiply;
+		Assert.Equal(72f, r.f.output.PullFloat());
+		r.f.input.blending = FloatPuller.Blending.Lowest;
+		Assert.Equal(2f, r.f.output.PullFloat());
+		r.f.input.blending = FloatPuller.Blending.Highest;
+		Assert.Equal(9f, r.f.output.PullFloat());
+		r.f.input.blending = FloatPuller.Blending.Average;
+		Assert.Equal(5f, r.f.output.PullFloat().Value, 4);
+		r.i.input.blending = IntPuller.Blending.Average;
+		Assert.Equal(5, r.i.output.PullInt());
+		r.d.input.blending = DoublePuller.Blending.Multiply;
+		Assert.Equal(72.0, r.d.output.PullDouble());
+		r.v.input.amplify = 2;
+		Assert.Equal(new Vector3(30, 30, 30), r.v.output.PullVector3());
+		r.a.input.blending = FloatArrayPuller.Blending.Highest;
+		Assert.Equal(new[] { 9f }, r.a.output.PullFloatArray());
+		Assert.Equal("249", r.s.output.PullString());
 	}
 
 	[Fact]
 	public void PullersApplyDefaultRescaleRoundAndClamp()
 	{
-		StaticFloat value = null;
-		FloatRelay f = null;
-		IntRelay i = null;
-		DoubleRelay d = null;
-		StringRelay s = null;
-		Vector3Relay v = null;
-		FloatArrayRelay a = null;
+		Relays r = null;
 		Scene.Load(() =>
 		{
-			value = Scene.Float(0.5f);
-			f = Scene.Add<FloatRelay>("f");
-			i = Scene.Add<IntRelay>("i");
-			d = Scene.Add<DoubleRelay>("d");
-			s = Scene.Add<StringRelay>("s");
-			v = Scene.Add<Vector3Relay>("v");
-			a = Scene.Add<FloatArrayRelay>("a");
-			Program.Connect(value, value.output, f, f.input);
-			Program.Connect(value, value.output, i, i.input);
-			Program.Connect(value, value.output, d, d.input);
+			StaticFloat value = Scene.Float(0.5f);
+			r = new Relays();
+			Program.Connect(value, value.output, r.f, r.f.input);
+			Program.Connect(value, value.output, r.i, r.i.input);
+			Program.Connect(value, value.output, r.d, r.d.input);
 		});
-		s.input.defaultString = "none";
-		v.input.defaultVector = Vector3.one;
-		Assert.Equal("none", s.output.PullString());
-		Assert.Equal(Vector3.one, v.output.PullVector3());
-		Assert.Equal(new[] { 0f }, a.output.PullFloatArray());
+		r.s.input.defaultString = "none";
+		r.v.input.defaultVector = Vector3.one;
+		Assert.Equal("none", r.s.output.PullString());
+		Assert.Equal(Vector3.one, r.v.output.PullVector3());
+		Assert.Equal(new[] { 0f }, r.a.output.PullFloatArray());
 
-		f.input.rescale = true;
-		f.input.rescaleToFirst = 10;
-		f.input.rescaleToSecond = 20;
-		Assert.Equal(15f, f.output.PullFloat());
-		f.input.rescaleFromSecond = 0.2f;
-		f.input.round = true;
-		Assert.Equal(35f, f.output.PullFloat());
-		f.input.clamp = true;
-		f.input.clampMax = 12;
-		Assert.Equal(12f, f.output.PullFloat());
+		r.f.input.rescale = true;
+		r.f.input.rescaleToFirst = 10;
+		r.f.input.rescaleToSecond = 20;
+		Assert.Equal(15f, r.f.output.PullFloat());
+		r.f.input.rescaleFromSecond = 0.2f;
+		r.f.input.round = true;
+		Assert.Equal(35f, r.f.output.PullFloat());
+		r.f.input.clamp = true;
+		r.f.input.clampMax = 12;
+		Assert.Equal(12f, r.f.output.PullFloat());
 
 		// The int pull rounds 0.5 to the even 0, which rescales to 10.
-		Assert.Equal(0, i.output.PullInt());
-		i.input.rescale = true;
-		i.input.rescaleToFirst = 10;
-		i.input.rescaleToSecond = 20;
-		Assert.Equal(10, i.output.PullInt());
-		i.input.clamp = true;
-		i.input.clampMax = 3;
-		Assert.Equal(3, i.output.PullInt());
+		Assert.Equal(0, r.i.output.PullInt());
+		r.i.input.rescale = true;
+		r.i.input.rescaleToFirst = 10;
+		r.i.input.rescaleToSecond = 20;
+		Assert.Equal(10, r.i.output.PullInt());
+		r.i.input.clamp = true;
+		r.i.input.clampMax = 3;
+		Assert.Equal(3, r.i.output.PullInt());
 
-		d.input.rescale = true;
-		d.input.rescaleToSecond = 5;
-		d.input.round = true;
-		Assert.Equal(2.0, d.output.PullDouble());
-		d.input.clamp = true;
-		d.input.clampMin = 3;
-		d.input.clampMax = 4;
-		Assert.Equal(3.0, d.output.PullDouble());
+		r.d.input.rescale = true;
+		r.d.input.rescaleToSecond = 5;
+		r.d.input.round = true;
+		Assert.Equal(2.0, r.d.output.PullDouble());
+		r.d.input.clamp = true;
+		r.d.input.clampMin = 3;
+		r.d.input.clampMax = 4;
+		Assert.Equal(3.0, r.d.output.PullDouble());
 	}
 
 	[Fact]
