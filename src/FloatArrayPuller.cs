@@ -34,6 +34,10 @@ public class FloatArrayPuller : NiModularBase.Port {
 		for (int k = 0; k < floatArrayList.Count; k++)
 		{
 			float[] inputFloatArray = floatArrayList[k];
+			if (inputFloatArray.Length == 0)
+			{
+				continue;
+			}
 			for (int i = 0; i < longestLength; i++)
 			{
 				if (j == 1)

@@ -32,9 +32,9 @@ public class RelayNextImpulse : NiModularBase {
 
 	void RelayImpulse(){
 		if (relayNext){
-			pusher.SendImpulse();
-			// Cleared after sending, so a re-arm made while the pulse propagates is lost.
+			// Cleared before sending, so a re-arm made while the pulse propagates holds.
 			relayNext = false;
+			pusher.SendImpulse();
 		}
 	}
 }

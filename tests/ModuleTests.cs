@@ -504,6 +504,7 @@ public class ModuleTests
 		ImpulseButton arm = null;
 		ImpulseButton fire = null;
 		Iterator relayed = null;
+		Iterator rearmed = null;
 		SampleFloatOnImpulse sampleFloat = null;
 		SampleIntOnImpulse sampleInt = null;
 		StringList list = null;
@@ -519,6 +520,12 @@ public class ModuleTests
 			Program.Connect(arm, arm.onButton, next, next.relayNextSink);
 			Program.Connect(fire, fire.onButton, next, next.sink);
 			relayed = Counter.Make(next, next.pusher);
+			// This one re-arms itself with each impulse it relays.
+			RelayNextImpulse again = Scene.Add<RelayNextImpulse>("again");
+			Program.Connect(arm, arm.onButton, again, again.relayNextSink);
+			Program.Connect(fire, fire.onButton, again, again.sink);
+			Program.Connect(again, again.pusher, again, again.relayNextSink);
+			rearmed = Counter.Make(again, again.pusher);
 			value = Scene.Float(2.5f);
 			sampleFloat = Scene.Add<SampleFloatOnImpulse>("sample float");
 			sampleFloat.defaultValue = -1;
@@ -541,6 +548,7 @@ public class ModuleTests
 		fire.Trigger();
 		fire.Trigger();
 		Assert.Equal(1, relayed.nextValue);
+		Assert.Equal(2, rearmed.nextValue);
 		value.floatValue = 7;
 		Assert.Equal(2.5f, sampleFloat.output.PullFloat());
 		Assert.Equal(2, sampleInt.output.PullInt());

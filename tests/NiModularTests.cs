@@ -97,6 +97,9 @@ public class NiModularTests
 			r.ConnectAll(Scene.Float(2));
 			r.ConnectAll(Scene.Float(4));
 			r.ConnectAll(Scene.Float(9));
+			StaticFloatArray empty = Scene.Add<StaticFloatArray>("empty");
+			empty.floatArray = new float[0];
+			Program.Connect(empty, empty.output, r.a, r.a.input);
 		});
 		Assert.Equal(15f, r.f.output.PullFloat());
 		r.f.input.blending = FloatPuller.Blending.Multiply;
