@@ -91,15 +91,15 @@ public class JalribexDevice : NiModularBase {
 	// Update is called once per frame
 	void Update () {
 
+      // SmoothDampAngle takes the short way across the ±180° wrap, unlike SmoothDamp.
+      smoothAngleInput = Mathf.SmoothDampAngle(smoothAngleInput, angleInput.GetValue(), ref smoothAngleInputVelocity, 0.2f);
+
+      smoothMagnitudeInput = Mathf.SmoothDamp(smoothMagnitudeInput, magnitudeInput.GetValue(), ref smoothMagnitudeInputVelocity, 0.2f);
+
+      smoothSubInput = Mathf.SmoothDamp(smoothSubInput, subInput.GetValue(), ref smoothSubInputVelocity, 0.2f);
+
       for (int i = 0; i < floaters.Length; i++)
       {
-
-         // SmoothDampAngle takes the short way across the ±180° wrap, unlike SmoothDamp.
-         smoothAngleInput = Mathf.SmoothDampAngle(smoothAngleInput, angleInput.GetValue(), ref smoothAngleInputVelocity, 0.2f);
-
-         smoothMagnitudeInput = Mathf.SmoothDamp(smoothMagnitudeInput, magnitudeInput.GetValue(), ref smoothMagnitudeInputVelocity, 0.2f);
-
-         smoothSubInput = Mathf.SmoothDamp(smoothSubInput, subInput.GetValue(), ref smoothSubInputVelocity, 0.2f);
 
          floaters[i].Update(smoothAngleInput, smoothMagnitudeInput, smoothSubInput);
 

@@ -174,7 +174,15 @@ public class GameTests
 		InputCore core = StartLevel();
 		JalribexDevice jalribex = Object.FindObjectOfType<JalribexDevice>();
 		Match(core);
-		Scene.Step(120);
+		Scene.Step(5);
+		// Midway every floater stands at the same share of its distance.
+		float share = jalribex.floaters[0].instance.transform.localPosition.magnitude / jalribex.floaters[0].distance;
+		Assert.InRange(share, 0.1f, 0.9f);
+		foreach (JalribexDevice.Floater floater in jalribex.floaters)
+		{
+			Assert.Equal(share, floater.instance.transform.localPosition.magnitude / floater.distance, 4);
+		}
+		Scene.Step(115);
 		for (int i = 0; i < jalribex.floaters.Length; i++)
 		{
 			JalribexDevice.Floater floater = jalribex.floaters[i];
