@@ -35,9 +35,9 @@ public class DoublePuller : NiModularBase.Port {
                                 value = value * (double)otherValue;
                                 break;
                             case Blending.Average:
-                                double items_a = (double)value/(double)count * (count-1);
-                                double items_b = (double)otherValue/(double)count;
-                                value = items_a + items_b;
+                                double partiallyCalculatedAverage = value/count * (count-1);
+                                double currentValueToAverage = (double)otherValue/count;
+                                value = partiallyCalculatedAverage + currentValueToAverage;
                                 break;
                         }
                     }
@@ -46,10 +46,10 @@ public class DoublePuller : NiModularBase.Port {
             }
         }
         if(rescale == true) {
-            value = rescaleToFirst + ((double)value - rescaleFromFirst) * (rescaleToSecond-rescaleToFirst) / (rescaleFromSecond-rescaleFromFirst);
+            value = rescaleToFirst + (value - rescaleFromFirst) * (rescaleToSecond-rescaleToFirst) / (rescaleFromSecond-rescaleFromFirst);
         }
         if(round == true) {
-            value = System.Math.Round((double)value);
+            value = System.Math.Round(value);
         }
         if(clamp == true) {
             if(value < clampMin) {
