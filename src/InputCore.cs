@@ -166,7 +166,7 @@ public class InputCore : MonoBehaviour
       [NonSerializedAttribute]
       public Thumbstick currentThumbstick = null;
       [NonSerializedAttribute]
-      public FloatSlider soundThumbstick = null;
+      public FloatSlider soundSlider = null;
 
       /// <summary>
       /// The target is drawn once, at full magnitude. targetAngle must already be chosen.
@@ -189,7 +189,7 @@ public class InputCore : MonoBehaviour
          gameObject = GameObject.Find(identifier + " Sound");
          if (gameObject != null)
          {
-            soundThumbstick = gameObject.GetComponent<FloatSlider>();
+            soundSlider = gameObject.GetComponent<FloatSlider>();
          }
       }
 
@@ -244,9 +244,9 @@ public class InputCore : MonoBehaviour
 
          correctness = deltaAngle;
 
-         if (soundThumbstick != null)
+         if (soundSlider != null)
          {
-            soundThumbstick.SetSliderValue(correctness);
+            soundSlider.SetSliderValue(correctness);
          }
       }
       
