@@ -29,7 +29,6 @@ public class FloatEnvelopeAD : NiModularBase {
 
 	float? GetValue(){
 		float desiredValue = input.GetValue();
-		float returnValue = desiredValue;
 
 		// First pull snaps to the input instead of ramping from zero.
 		if (firstCall){
@@ -43,11 +42,12 @@ public class FloatEnvelopeAD : NiModularBase {
 
 		// Rises at attack and falls at decay units per second, stopping at the target: 0 toward 1
 		// with attack 2 after 0.25 s gives 0.5.
-		if (currentValue < returnValue){
-			currentValue = Mathf.Min(currentValue + attack * deltaTime, returnValue);
-		} else if (currentValue > returnValue){
-			currentValue = Mathf.Max(currentValue - decay * deltaTime, returnValue);
+		if (currentValue < desiredValue){
+			currentValue = Mathf.Min(currentValue + attack * deltaTime, desiredValue);
+		} else if (currentValue > desiredValue){
+			currentValue = Mathf.Max(currentValue - decay * deltaTime, desiredValue);
 		}
 
-		return currentValue;	}
+		return currentValue;
+	}
 }

@@ -30,7 +30,6 @@ public class FloatSmoothDamp : NiModularBase {
 
 	float? GetValue(){
 		float desiredValue = input.GetValue();
-		float returnValue = desiredValue;
 
 		// First pull snaps to the input instead of easing from zero.
 		if (firstCall){
@@ -45,7 +44,7 @@ public class FloatSmoothDamp : NiModularBase {
 		lastCallTime = Time.timeSinceLevelLoad;
 		
 
-		currentValue = Mathf.SmoothDamp(currentValue, returnValue, ref currentVelocity, smoothTime, maxSpeed, deltaTime);
+		currentValue = Mathf.SmoothDamp(currentValue, desiredValue, ref currentVelocity, smoothTime, maxSpeed, deltaTime);
 		
 		return currentValue;	
 	}
