@@ -24,7 +24,7 @@ public class DoubleSource : NiModularBase.Port {
 	}
 	public override int? PullInt () {
 		double? val = onGetValue();
-		if ((val) != null) {
+		if (val != null) {
 			return Mathf.RoundToInt((float) val);
 		}
 		return null;

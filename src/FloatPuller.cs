@@ -24,7 +24,7 @@ public class FloatPuller : NiModularBase.Port {
 			{
                 NiModularBase.Port target = connections[i].targetConnection.thisPort;
                 float? pullValue = target.PullFloat();
-				if ((pullValue) != null)
+				if (pullValue != null)
 				{
 					if (j == 1)
 					{

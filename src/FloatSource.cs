@@ -21,7 +21,7 @@ public class FloatSource : NiModularBase.Port {
 	}
 	public override int? PullInt () {
 		float? val = onGetValue();
-		if ((val) != null) {
+		if (val != null) {
 			return Mathf.RoundToInt((float) val);
 		}
 		return null;

@@ -35,8 +35,8 @@ public class Vector3Puller : NiModularBase.Port {
 							vector = Vector3.Scale(vector, (Vector3)pullValue);
 							break;
 						case Blending.Average:
-							Vector3 partiallyCalculatedAverage = (vector / (float)j) * (float)(j - 1);
-							Vector3 currentValueToAverage = (Vector3)pullValue / (float)j;
+							Vector3 partiallyCalculatedAverage = vector / j * (j - 1);
+							Vector3 currentValueToAverage = (Vector3)pullValue / j;
 							vector = partiallyCalculatedAverage + currentValueToAverage;
 							break;
 						}

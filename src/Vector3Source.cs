@@ -31,7 +31,7 @@ public class Vector3Source : NiModularBase.Port {
 	}
 	public override int? PullInt () {
 		Vector3? val = onGetValue();
-		if ((val) != null) {
+		if (val != null) {
 			return Mathf.RoundToInt(((Vector3) val).magnitude);
 		}
 		return null;
