@@ -40,7 +40,7 @@ public class MirerexDevice : NiModularBase {
       fadeIn = Mathf.Min(fadeIn + (Time.deltaTime * 0.3f), 1);
 
       float volume = fadeIn;
-      volume *= NiOctopus.GetManager<GameManager>().winFadeOutCurve.Evaluate(InputCore.menuCountdown);
+      volume *= gameManager.winFadeOutCurve.Evaluate(InputCore.menuCountdown);
 
 
       // At full win progress this halves the volume: a winAmount of 1 gives 0.5.
