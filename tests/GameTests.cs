@@ -204,7 +204,7 @@ public class GameTests
 		Assert.InRange(roll, -12f, 12f);
 	}
 
-	// The scoring rules that G5 rests on.
+	// The scoring rules that each frame of a round rests on.
 	[Fact]
 	public void ScoringRules()
 	{
